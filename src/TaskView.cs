@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using LitJson;
+
+public class TaskView : MonoBehaviour {
+    public GridLayoutGroup grid;
+    public GameObject taskinfo;
+    public Button btnclose;
+    private static System.Action bi;
+
+    System.Action sendrefresh = () => {
+        Globals.It.ShowWaiting();
+        Data_RefreshAllTask refreshdata = new Data_RefreshAllTask();
+        refreshdata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
+        refreshdata.onlinegold = Globals.It.MainPlayer.proMain.onlinegold;
+        Globals.It.SendMsg<Data_RefreshAllTask>(refreshdata, 8002);
+    };
+
+    /// <summary>
+    /// Always builds exactly three rows, so lTaskList must hold at least three tasks.
+    /// </summary>
+    public void show()
+    {     
+        List<TaskJson> taskls = new List<TaskJson>();
+        foreach (TaskJson temp in Globals.It.MainPlayer.proMain.lTaskList)
+        {
+            taskls.Add(temp);
+        }
+
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject HeroInfo = Instantiate(taskinfo);
+            Task task = HeroInfo.GetComponent<Task>();
+            task.SetData(taskls[i]);
+            HeroInfo.transform.SetParent(grid.transform);
+            HeroInfo.transform.localScale = (Vector2.one);
+            // In tutorial step 9 the third task's start button is raised above the mask.
+            if (Globals.It.MainPlayer.proMain.GuideStep == 9 && i == 2)
+            {
+                task.showStart(1);
+            }
+
+        }
+    }
+    /// <summary>
+    /// Updates existing rows in place by matching task id with the player's task list, found
+    /// through the "Task" tag.
+    /// </summary>
+    public void refreshtask()
+    {
+        GameObject[] list = GameObject.FindGameObjectsWithTag("Task");
+        foreach (GameObject go in list)
+        {
+            Task task = go.GetComponent<Task>();
+            foreach (TaskJson temp in Globals.It.MainPlayer.proMain.lTaskList)
+            {
+                if (temp.id == task.id)
+                {
+                    task.SetData(temp);
+                    if (Globals.It.MainPlayer.proMain.GuideStep == 10)
+                    {
+                        task.showEnd(1);
+                        task.showlingq(1);
+                    }
+                }
+            }
+
+        }
+    }
+
+    public void onClose()
+    {
+        Globals.It.DestoryTaskView();
+        Globals.It.ReshowMainView();
+        if (Globals.It.MainPlayer.proMain.GuideStep == 10)
+        {
+            Globals.It.showGuid("10-1"); 
+        }
+    }
+
+    /// <summary>
+    /// Refreshing is refused while any row has isstart above 0, including finished tasks not yet
+    /// claimed.
+    /// </summary>
+    public void refreshAllTask()
+    {
+        bool isStart = false;
+        GameObject[] list = GameObject.FindGameObjectsWithTag("Task");
+        foreach (GameObject go in list)
+        {
+            Task task = go.GetComponent<Task>();
+            if(task.isstart>0)
+            {
+                isStart = true;
+            }
+        }
+
+        if (isStart)
+        {
+            Globals.It.ShowWarn("委托任务正在进行，无法刷新", null);
+        }
+        else
+        {
+            Globals.It.ShowAlert("是否花费10k金币刷新当前3个委托任务", sendrefresh);
+        }
+    }
+
+    /// <summary>
+    /// Order 16 lifts the close button above the tutorial mask; otherwise it is set to 0.
+    /// </summary>
+    public void showclosetask(int isshow)
+    {
+        Canvas can = btnclose.GetComponent<Canvas>();
+
+        can.sortingOrder = 0;
+        if (isshow == 1)
+        {
+            can.sortingOrder = 16;
+        }
+    }
+}
