@@ -51,7 +51,7 @@ public class GetServerTimeProtocol : IProtocol
                         characterId = Globals.It.MainPlayer.proMain.iCharacterId,
                         onlinegold = Globals.It.MainPlayer.proMain.onlinegold + System.Convert.ToInt32(elapsed.TotalSeconds * Globals.It.MainPlayer.proMain.iclggold) + Globals.It.MainPlayer.proMain.iclggold
                     };
-                    Globals.It.SendMsg<Data_PlayerStat>(data, (int)Command.PlayerStat_C);
+                    Globals.It.SendMsg<Data_PlayerStat>(data, Const_ICommand.PlayerStat);
                 }
                 // Cleared so that a later type 2 reply sends gold only if the time is stored
                 // again.

@@ -13,7 +13,8 @@ public enum kResource
     View,
     Common,
     Item,
-    Map2
+    Map2,
+    Config
 }
 
 public enum kLanguage

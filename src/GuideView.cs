@@ -1,5 +1,4 @@
 using UnityEngine;
-using XmlParserAssets;
 using System.Xml;
 using LitJson;
 using UnityEngine.UI;

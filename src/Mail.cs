@@ -36,6 +36,6 @@ public class Mail : MonoBehaviour {
 		Data_ReadMail dtr = new Data_ReadMail();
 		dtr.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
 		dtr.mailId = mId;
-		Globals.It.SendMsg (dtr, (int)cmdId.ReadMail);
+		Globals.It.SendMsg (dtr, Const_ICommand.ReadMail);
 	}
 }

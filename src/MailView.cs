@@ -135,7 +135,7 @@ public class MailView : MonoBehaviour {
 		stc.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
 		stc.setType = 0;
 		stc.mailId = mailselected.id;
-		Globals.It.SendMsg (stc, (int)cmdId.DelMail);
+		Globals.It.SendMsg (stc, Const_ICommand.DeleteMail);
 	}
 	public void onClose(){
 		Globals.It.DestoryMailView ();
@@ -144,6 +144,6 @@ public class MailView : MonoBehaviour {
 		Data_LQMailItem stc = new Data_LQMailItem ();
 		stc.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
 		stc.mailId= mailselected.id;
-		Globals.It.SendMsg (stc, (int)cmdId.LQMailItem);
+		Globals.It.SendMsg (stc, Const_ICommand.LQMailItem);
 	}
 }

@@ -2,13 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Request entry pairing a slot index (id) with the hero id in it.
-/// </summary>
-public class Rjson {
-	public int id{ get; set; }
-	public int heroid{ get; set; }
-};
 
 /// <summary>
 /// Chemistry screen: rnum slots (2 to 5), a cost per size, a countdown while a session runs and a

@@ -37,7 +37,7 @@ public class RoleEnterGameProtocol : IProtocol
                     System.Action action = () =>
                     {
                         Data_CreateRole data = new Data_CreateRole() { userId = Globals.It.MainPlayer.proMain.iUserID };
-                        Globals.It.SendMsg<Data_CreateRole>(data, (int)Command.CreateRole_C);
+                        Globals.It.SendMsg<Data_CreateRole>(data, Const_ICommand.CreateRole);
                     };
 
                     Globals.It.ShowWaiting();

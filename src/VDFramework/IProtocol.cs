@@ -1,3 +1,5 @@
+global using VDFramework;
+
 namespace VDFramework
 {
     /// <summary>
