@@ -73,10 +73,12 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected void EnterGame(string user = "test1", string pwd = "123456")
     {
-        UntilView<XuanFuView>();
-        UntilShows("servername");
-        Tap("enter");
-        UntilView<DengluView>();
+        Until(() => View<DengluView>() != null || Host.Dump().Contains("servername  Text=\"1"), "server list");
+        if (View<DengluView>() == null)
+        {
+            Tap("enter");
+            UntilView<DengluView>();
+        }
         Assert.True(Host.Type("username", user));
         Assert.True(Host.Type("password", pwd));
         Tap("login");
