@@ -269,6 +269,8 @@ public class FormationView : MonoBehaviour
 		{
 			count = benchherosjson.Count;
 		}
+		nowpage = 1;
+		order = 0;
 		createBenchHero(count,0);
 	}
 
