@@ -72,9 +72,9 @@ public class MailView : MonoBehaviour {
 						{
 							Destroy (child.gameObject);
 						}
-						// A mail counts as rewarded when it has more than one item entry, gold, or
+						// A mail counts as rewarded when it has an item entry, gold, or
 						// jjcgold; only then can the claim button replace delete.
-						if(mailjson.litemids.Count>1||mailjson.gold>0||mailjson.jjcgold>0)
+						if(mailjson.litemids.Count>0||mailjson.gold>0||mailjson.jjcgold>0)
 						{
 							if(mailjson.islingqu==0)
 							{
