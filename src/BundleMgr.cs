@@ -10,9 +10,11 @@ public class BundleMgr : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// A local resource loads at once, so the callback runs inside StartCoroutine.
+    /// </summary>
     public IEnumerator CreateObject(kResource eResource, string sPath, string sName, System.Action<Object> callback)
     {
-        yield return null;
         Object asset = null;
         if (Globals.It.bUseLocalResources)
         {
@@ -23,5 +25,6 @@ public class BundleMgr : MonoBehaviour
             Debug.LogWarning("::BundleMgr missing " + eResource + "/" + sName);
         }
         callback(asset);
+        yield break;
     }
 }
