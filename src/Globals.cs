@@ -1383,10 +1383,8 @@ public class Globals : MonoBehaviour
         if (m_GuideView != null)
         {
             m_GuideView.stepB++;
+            m_GuideView.showGuide();
         }
-        // This line runs even when the null check above fails, so calling showGuid before
-        // showGuideView has finished loading throws on a null m_GuideView.
-        m_GuideView.showGuide();
     }
 
    /// <summary>
