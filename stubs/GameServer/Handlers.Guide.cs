@@ -6,12 +6,12 @@ namespace GameServer
     public partial class Server
     {
         /// <summary>
-        /// Moves the character's guide step from `from` to `to`; any other step is kept. Called
-        /// where the client moves it too: 9002 (2 to 3), 4003 (3 to 4), 10003 (5 to 6), 8003 (to 10).
+        /// Moves a guide step in from..to-1 on to `to`; any other step is kept. Called where the
+        /// client moves it too: 9002 (2, 3), 4003 (3, 4), 10003 (5, 6), 8003 (0, 10: below 10 to 10).
         /// </summary>
         public void AdvanceGuide(Character c, int from, int to)
         {
-            if (c != null && c.guidestep == from)
+            if (c != null && c.guidestep >= from && c.guidestep < to)
             {
                 c.guidestep = to;
             }
