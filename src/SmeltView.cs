@@ -201,9 +201,8 @@ public class SmeltView : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first slot with herotid 0 is touched. Adding fills it; removing writes 0 there
-    /// rather than at the freed slot, because the freed slot was already reset to 0 by its own
-    /// click.
+    /// Adding fills the first slot with herotid 0; removing copies every slot's herotid into spid,
+    /// as the freed slot was already reset to 0 by its own click.
     /// </summary>
     public void setSmeltkuang(int tid)
     {
@@ -220,7 +219,7 @@ public class SmeltView : MonoBehaviour
                 }
                 else
                 {
-                    spid[i] = 0;
+                    spid = System.Array.ConvertAll(kuangs, k => k.herotid);
                     spnum--;
                 }
                 flag = true;
