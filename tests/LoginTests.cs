@@ -117,7 +117,7 @@ public class LoginTests : GameTest
     [Fact]
     public void PopupsCloseAsTheySay()
     {
-        UntilShows("servername");
+        UntilShows("servername  Text=\"12");
         int called = 0;
         Globals.It.ShowWarn("提示文字", () => called++);
         UntilShows("提示文字");
