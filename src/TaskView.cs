@@ -44,28 +44,21 @@ public class TaskView : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Updates existing rows in place by matching task id with the player's task list, found
-    /// through the "Task" tag.
+    /// Updates the rows in place, row i from the player's task i, so tasks with new ids (refresh,
+    /// claim) replace the old ones.
     /// </summary>
     public void refreshtask()
     {
-        GameObject[] list = GameObject.FindGameObjectsWithTag("Task");
-        foreach (GameObject go in list)
+        List<TaskJson> tasks = Globals.It.MainPlayer.proMain.lTaskList;
+        for (int i = 0; i < grid.transform.childCount && i < tasks.Count; i++)
         {
-            Task task = go.GetComponent<Task>();
-            foreach (TaskJson temp in Globals.It.MainPlayer.proMain.lTaskList)
+            Task task = grid.transform.GetChild(i).GetComponent<Task>();
+            task.SetData(tasks[i]);
+            if (Globals.It.MainPlayer.proMain.GuideStep == 10)
             {
-                if (temp.id == task.id)
-                {
-                    task.SetData(temp);
-                    if (Globals.It.MainPlayer.proMain.GuideStep == 10)
-                    {
-                        task.showEnd(1);
-                        task.showlingq(1);
-                    }
-                }
+                task.showEnd(1);
+                task.showlingq(1);
             }
-
         }
     }
 
