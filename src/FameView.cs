@@ -128,9 +128,8 @@ public class FameView : MonoBehaviour
 					fame.SetData(fameinfojson[i]);
 					obj.transform.SetParent(grid.transform);
 					obj.transform.localScale = new Vector3(1,1,1);
-					// nowfame is read without a null check, so a chosen cell must already exist
-					// before this runs.
-					if (Globals.It.MainPlayer.proMain.nowfame.id == fameinfojson[i].tid) {
+					// nowfame is null until a cell is chosen; a destroyed chosen cell still gives its id.
+					if ((object)Globals.It.MainPlayer.proMain.nowfame != null && Globals.It.MainPlayer.proMain.nowfame.id == fameinfojson[i].tid) {
 						SetLeft(fameinfojson[i]);
 						Globals.It.MainPlayer.proMain.nowfame = fame;
 						fame.choose.color = new Color (255,255,255,255);
@@ -147,7 +146,7 @@ public class FameView : MonoBehaviour
 				fame.SetData(fameinfojson[i]);
 				obj.transform.SetParent(grid.transform);
 				obj.transform.localScale = new Vector3(1,1,1);
-				if (Globals.It.MainPlayer.proMain.nowfame.id == fameinfojson[i].tid) {
+				if ((object)Globals.It.MainPlayer.proMain.nowfame != null && Globals.It.MainPlayer.proMain.nowfame.id == fameinfojson[i].tid) {
 					SetLeft(fameinfojson[i]);
 					// Repoints nowfame at the new cell because the old one is being destroyed.
 					Globals.It.MainPlayer.proMain.nowfame = fame;
