@@ -23,7 +23,7 @@ public class FameTests : GameTest
         lock (server.State) Me.fragments.Single(f => f.tid == 1002).num = fragments;
         EnterGame();
         Tap("fame");
-        Until(() => View<FameView>() != null && Cells().Length == 20, "fame cells");
+        Until(() => View<FameView>() != null && Cells().Length == server.State.heroTemplates.Count, "fame cells");
     }
 
     [Fact]
@@ -49,11 +49,11 @@ public class FameTests : GameTest
         Tap("cbbtn");
         Assert.Equal("张铁卫,刘磐石,陈长城,杨闪电,黄钢盾", Names(Cells()));
         Tap("mfbtn");
-        Assert.True(Cells().Length == 6 && Cells().All(c => c.pos.text == "MF"));
+        Assert.True(Cells().Length == server.State.heroTemplates.Count(t => t.pos == 3) && Cells().All(c => c.pos.text == "MF"));
         Tap("cfbtn");
-        Assert.Equal("林射手,何猎豹,高炮台,罗箭头,梁旋风,宋尖刀", Names(Cells()));
+        Assert.Equal("林射手,何猎豹,高炮台,罗箭头,梁旋风,宋尖刀,萧新星", Names(Cells()));
         Tap("allbtn");
-        Assert.Equal(20, Cells().Length);
+        Assert.Equal(server.State.heroTemplates.Count, Cells().Length);
     }
 
     [Fact]
