@@ -87,4 +87,27 @@ public class GuideTests : GameTest
         Assert.Equal(1, Order(main.btns[2]));
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ComposingAtStepTwoMovesTheGuideToTheFormationStep()
+    {
+        server.State.FindCharacter(103).guidestep = 2;
+        EnterGame("guide1");
+        UntilShows("panel/content  Text=\"点击名人堂");
+        Tap("fame");
+        UntilShows("选中这名球员");
+        Fame[] cells = View<FameView>().grid.GetComponentsInChildren<Fame>();
+        Assert.Equal("萧新星", Assert.Single(cells).heroname.text);
+        Host.Tap(cells[0].gameObject);
+        UntilShows("碎片已经够了，点击合成");
+        Tap("btncompose");
+        UntilShows("合成成功！点击返回");
+        server::GameServer.Character me = server.State.FindCharacter(103);
+        Assert.Equal(3, me.guidestep);
+        Assert.Contains(me.heroes, h => h.tid == 1500302);
+        Tap("btnback");
+        UntilShows("点击阵容");
+        Assert.Equal(16, Order(View<MainView>().btns[1]));
+        Assert.Empty(Host.Errors);
+    }
 }

@@ -53,6 +53,7 @@ namespace GameServer
             hero.tl = t.pos == 2 ? 95 : 85;
             hero.bp = t.pos == 4 ? 43 : 33;
             c.heroes.Add(hero);
+            AdvanceGuide(c, 2, 3);
             return MyFameReply(c);
         }
 

@@ -84,6 +84,7 @@ namespace GameServer
                 h.st = placed.TryGetValue(h, out st) ? st : "z";
             }
             c.fid = fid;
+            AdvanceGuide(c, 3, 4);
             return HeroListReply(c);
         }
 
@@ -139,6 +140,7 @@ namespace GameServer
             c.study.heroids = new List<int>(cards.Values).ToArray();
             c.study.start = State.Now();
             c.study.time = State.studySeconds * cards.Count;
+            AdvanceGuide(c, 5, 6);
             return _StudyReply(c);
         }
 

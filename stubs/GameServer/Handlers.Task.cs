@@ -113,6 +113,7 @@ namespace GameServer
             }
             t.isstart = 1;
             t.start = State.Now();
+            AdvanceGuide(c, 0, 10);
             return TaskReply(c);
         }
 
