@@ -284,7 +284,7 @@ public class MatchView : MonoBehaviour {
         }
         /// <summary>
         /// One tick per second. For example, time 75 gives a TimeSpan of 1:15, shown as "01:15".
-        /// When time reaches 0, the next tick ends the match.
+        /// When time reaches 0, the next tick ends the match, unless a goal has already ended it.
         /// </summary>
         void updatetime() {
             if (time > 0)
@@ -301,7 +301,7 @@ public class MatchView : MonoBehaviour {
                 }
                 LeftTime.text = min+":"+sec;
             }
-            else {
+            else if (!isover) {
                 isover = true;
                 gameover();
             }               
@@ -390,12 +390,12 @@ public class MatchView : MonoBehaviour {
         {
             // Picks my duel leader from the list for the current line. On lines 0-2, when the
             // random pick is the current leader, it draws again, so the same hero is not chosen
-            // twice in a row.
+            // twice in a row, unless he is the only one on that line.
             switch (myline)
             {
                 case 0:
                     int n=UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyFWList.Count);
-                    if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyFWList[n].id)
+                    if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyFWList[n].id && Globals.It.MainPlayer.matchMain.lMyFWList.Count > 1)
                     {
                         pickMyHero(myline);
                     }
@@ -409,7 +409,7 @@ public class MatchView : MonoBehaviour {
                     // Case 1 checks for null because the first pick of the match, line 1 from
                     // begingame, runs before any leader exists.
                     if(myfighter!=null){
-                      if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyCFList[n].id)
+                      if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyCFList[n].id && Globals.It.MainPlayer.matchMain.lMyCFList.Count > 1)
                       {
                          pickMyHero(myline);
                       }
@@ -424,7 +424,7 @@ public class MatchView : MonoBehaviour {
                     break;
                 case 2:
                     n = UnityEngine.Random.Range(0, Globals.It.MainPlayer.matchMain.lMyDFList.Count);
-                    if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyDFList[n].id)
+                    if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyDFList[n].id && Globals.It.MainPlayer.matchMain.lMyDFList.Count > 1)
                     {
                         pickMyHero(myline);
                     }

@@ -112,7 +112,8 @@ namespace UnityEngine
     /// <summary>Random numbers.</summary>
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        static System.Random rng = new System.Random();
+        public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) { lock (rng) return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { lock (rng) return min + (float)rng.NextDouble() * (max - min); }
         public static float value { get { lock (rng) return (float)rng.NextDouble(); } }
