@@ -201,7 +201,7 @@ public class PvpMatchView : MonoBehaviour {
 
 	/// <summary>
 	/// Runs once per second. When time reaches 0, the next tick ends the match, so "00:00" stays on
-	/// screen for one tick.
+	/// screen for one tick, unless a goal has already ended it.
 	/// </summary>
 	private void updatetime(){
 		if (time > 0) {
@@ -216,7 +216,7 @@ public class PvpMatchView : MonoBehaviour {
 				secs = "0" + ts.Seconds;
 			}
 			LeftTime.text = mins + ":" + secs;
-		} else {
+		} else if (!isover) {
 			isover = true;
 			gameover ();
 		}
