@@ -136,7 +136,7 @@ public class ArenaTests : GameTest
         OpenArena();
         Tap("ranking");
         UntilShows("草根联队");
-        Assert.Equal(6, Host.FindAll("Rank(Clone)").Count);
+        Assert.Equal(server.State.characters.Count + server.State.arenaPlayers.Count, Host.FindAll("Rank(Clone)").Count);
         Assert.Equal("铁血战队", TextOf("Rank(Clone)/name"));
         Assert.Equal("60", TextOf("Rank(Clone)/jf"));
         Assert.Equal("雷霆队长", TextOf("Rank(Clone)/name", 3));
