@@ -154,9 +154,11 @@ public class ArenaTests : GameTest
         Assert.NotNull(Host.Find("intropanel"));
         Tap("closeintro");
         Assert.Null(Host.Find("intropanel"));
-        TapOpens<FormationView>("editformation");
+        Tap("editformation");
+        UntilView<FormationView>();
         Assert.Null(View<ArenaView>());
-        Globals.It.ReshowMainView();
+        Tap("FormationView(Clone)/back");
+        UntilView<ArenaView>();
         Assert.Equal("4-4-2", TextOf("myformation"));
         Tap("closearena");
         Assert.Null(View<ArenaView>());

@@ -114,13 +114,15 @@ public class ChallengeTests : GameTest
         Assert.Equal("1", TextOf("npcscore"));
         Assert.False(Sent(3002));
         Assert.Equal(340, Me.exp);
-        TapOpens<TrainingView>("lose/trainheroes");
+        Tap("lose/trainheroes");
+        UntilView<TrainingView>();
         Assert.Null(View<MatchView>());
         UntilShows("可挑战");
         Tap("challenge");
         UntilView<MatchView>();
         Until(() => Host.Find("lose") != null, "lose panel");
-        TapOpens<FormationView>("lose/changeformation");
+        Tap("lose/changeformation");
+        UntilView<FormationView>();
         Assert.Null(View<MatchView>());
         Assert.Empty(Host.Errors);
     }

@@ -85,32 +85,4 @@ public abstract class GameTest : IDisposable
         Until(() => View<MainView>() != null && Sent(4001) && Sent(99001) && Sent(10001), "main screen");
         Host.Run(0.3f);
     }
-
-    /// <summary>
-    /// Taps name and waits until view T exists or its prefab was asked for (BundleMgr warns of a missing one).
-    /// </summary>
-    protected static void TapOpens<T>(string name) where T : Component
-    {
-        StringWriter log = new StringWriter();
-        Host.Log = TextWriter.Synchronized(log);
-        Host.Quiet = false;
-        try
-        {
-            Tap(name);
-            Until(() => View<T>() != null || Logged(log, "View/" + typeof(T).Name), typeof(T).Name);
-        }
-        finally
-        {
-            Host.Log = Console.Error;
-            Host.Quiet = true;
-        }
-    }
-
-    static bool Logged(StringWriter log, string text)
-    {
-        lock (Host.Log)
-        {
-            return log.ToString().Contains(text);
-        }
-    }
 }
