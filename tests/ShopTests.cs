@@ -153,7 +153,7 @@ public class ShopTests : GameTest
         Assert.True(Me.gold >= 5200 + 10800 && Me.jxnum == 0);
         Tap("use");
         UntilShows("您剩余的集训时间不足");
-        Assert.Single(server.Requests().Where(r => r.StartsWith("1005 ")));
+        Assert.Single(server.Requests(), r => r.StartsWith("1005 "));
     }
 
     [Fact]
