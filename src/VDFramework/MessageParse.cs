@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text;
 
 /// <summary>
@@ -41,6 +42,34 @@ public static class MessageParse
         Buffer.BlockCopy(buffer, offset + HeadLength, body.body, 0, body.body.Length);
         used = 4 + length;
         return new MessageData { body = body };
+    }
+
+    /// <summary>
+    /// Reads frames from stream until it ends, handing each whole message to onMessage; a read error
+    /// throws.
+    /// </summary>
+    public static void ReadAll(Stream stream, Action<MessageData> onMessage)
+    {
+        byte[] pending = new byte[64 * 1024];
+        int count = 0;
+        while (true)
+        {
+            if (count == pending.Length)
+                Array.Resize(ref pending, pending.Length * 2);
+            int n = stream.Read(pending, count, pending.Length - count);
+            if (n <= 0)
+                return;
+            count += n;
+            int offset = 0, used;
+            MessageData msg;
+            while ((msg = Unpack(pending, offset, count - offset, out used)) != null)
+            {
+                offset += used;
+                onMessage(msg);
+            }
+            Buffer.BlockCopy(pending, offset, pending, 0, count - offset);
+            count -= offset;
+        }
     }
 
     static void _WriteInt(byte[] buffer, int offset, int value)

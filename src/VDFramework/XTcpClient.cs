@@ -94,29 +94,13 @@ public class XTcpClient
 
     private void _Read(TcpClient tcp, NetworkStream stream)
     {
-        byte[] pending = new byte[64 * 1024];
-        int count = 0;
         try
         {
-            while (true)
+            MessageParse.ReadAll(stream, (msg) =>
             {
-                if (count == pending.Length)
-                    Array.Resize(ref pending, pending.Length * 2);
-                int n = stream.Read(pending, count, pending.Length - count);
-                if (n <= 0)
-                    break;
-                count += n;
-                int offset = 0, used;
-                MessageData msg;
-                while ((msg = MessageParse.Unpack(pending, offset, count - offset, out used)) != null)
-                {
-                    lock (m_Received)
-                        m_Received.Enqueue(msg);
-                    offset += used;
-                }
-                Buffer.BlockCopy(pending, offset, pending, 0, count - offset);
-                count -= offset;
-            }
+                lock (m_Received)
+                    m_Received.Enqueue(msg);
+            });
         }
         catch (Exception)
         {

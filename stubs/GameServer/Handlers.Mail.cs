@@ -43,11 +43,16 @@ namespace GameServer
             return _MailList(c);
         }
 
+        Mail _FindMail(Character c, JsonData req)
+        {
+            return c == null ? null : c.mails.Find(x => x.id == Int(req, "mailId"));
+        }
+
         [Cmd(5003)]
         object ReadMail(Session s, JsonData req)
         {
             Character c = Me(s, req);
-            Mail m = c == null ? null : c.mails.Find(x => x.id == Int(req, "mailId"));
+            Mail m = _FindMail(c, req);
             if (m == null)
             {
                 return Fail("邮件不存在");
@@ -63,7 +68,7 @@ namespace GameServer
         object DeleteMail(Session s, JsonData req)
         {
             Character c = Me(s, req);
-            Mail m = c == null ? null : c.mails.Find(x => x.id == Int(req, "mailId"));
+            Mail m = _FindMail(c, req);
             if (m == null)
             {
                 return Fail("邮件不存在");
@@ -83,7 +88,7 @@ namespace GameServer
         object LQMailItem(Session s, JsonData req)
         {
             Character c = Me(s, req);
-            Mail m = c == null ? null : c.mails.Find(x => x.id == Int(req, "mailId"));
+            Mail m = _FindMail(c, req);
             if (m == null)
             {
                 return Fail("邮件不存在");

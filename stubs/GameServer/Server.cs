@@ -217,41 +217,9 @@ namespace GameServer
 
         void _ReadLoop(Session s)
         {
-            byte[] buffer = new byte[64 * 1024];
-            int count = 0;
             try
             {
-                NetworkStream stream = s.client.GetStream();
-                while (true)
-                {
-                    if (count == buffer.Length)
-                    {
-                        Array.Resize(ref buffer, buffer.Length * 2);
-                    }
-                    int n = stream.Read(buffer, count, buffer.Length - count);
-                    if (n <= 0)
-                    {
-                        break;
-                    }
-                    count += n;
-                    int offset = 0;
-                    while (true)
-                    {
-                        int used;
-                        MessageData msg = MessageParse.Unpack(buffer, offset, count - offset, out used);
-                        if (msg == null)
-                        {
-                            break;
-                        }
-                        offset += used;
-                        _Handle(s, msg.body.iCommand, Encoding.UTF8.GetString(msg.body.body));
-                    }
-                    if (offset > 0)
-                    {
-                        Buffer.BlockCopy(buffer, offset, buffer, 0, count - offset);
-                        count -= offset;
-                    }
-                }
+                MessageParse.ReadAll(s.client.GetStream(), (msg) => _Handle(s, msg.body.iCommand, Encoding.UTF8.GetString(msg.body.body)));
             }
             catch (Exception e)
             {
