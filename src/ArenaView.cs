@@ -31,7 +31,7 @@ public class ArenaView : MonoBehaviour {
     private string rtime;
     private Data_GetArenaInfo_R.Data myrankinfo = new Data_GetArenaInfo_R.Data();
     private string[] fnames = new string[] { "4-4-2", "4-3-3", "4-5-1", "4-4-1-1", "4-2-2-2", "4-4-2", "4-1-3-2", "4-3-1-2", "4-1-2-3",
-                                            ",4-1-2-3","4-2-3-1","4-1-4-1","4-4-1-1","4-3-2-1","4-2-1-3","3-4-3","3-5-2","3-6-1","5-2-2-1","5-1-2-2"};
+                                            "4-1-2-3","4-2-3-1","4-1-4-1","4-4-1-1","4-3-2-1","4-2-1-3","3-4-3","3-5-2","3-6-1","5-2-2-1","5-1-2-2"};
 	// Use this for initialization
 	void Start () {
         // Ticks once a second from the first frame to keep the refresh countdown current.

@@ -7,16 +7,19 @@ public class GameHero : MonoBehaviour {
 
 	public void SetData(HeroJson hero)
 	{
-		// The head prefab must exist at Heads/<templateid>/<templateid>; Load returns null
-		// otherwise.
+		// The head prefab lives at Heads/<templateid>/<templateid>; Load returns null otherwise,
+		// and no head is shown.
 		heroobj = (GameObject)Resources.Load("Heads/" + hero.templateid + "/" + hero.templateid);
-		GameObject child = Instantiate(heroobj) as GameObject; 
-		child.transform.SetParent(transform);
-		child.transform.localScale = new Vector3(1, 1, 1);
-		
-		RectTransform rt = child.GetComponent<RectTransform>();
-		// A zero sizeDelta with stretched anchors makes the head fill its parent.
-		rt.sizeDelta = new Vector2(0, 0);
+		if (heroobj != null)
+		{
+			GameObject child = Instantiate(heroobj) as GameObject; 
+			child.transform.SetParent(transform);
+			child.transform.localScale = new Vector3(1, 1, 1);
+			
+			RectTransform rt = child.GetComponent<RectTransform>();
+			// A zero sizeDelta with stretched anchors makes the head fill its parent.
+			rt.sizeDelta = new Vector2(0, 0);
+		}
 	}
 	
 }

@@ -153,8 +153,8 @@ public class MatchPropertyMain
 						int p1=r.prob1;
 						int p2=r.prob2;
 						// Unity's int Range excludes the upper bound, so prob is 1..99. With prob1
-						// 30 and prob2 20, 1-30 adds one partner, 31-50 adds two, and 51-99 adds
-						// none.
+						// 30 and prob2 20, 1-30 adds one partner, 31-50 adds two (one in a two-hero
+						// bond), and 51-99 adds none.
 						int prob=UnityEngine.Random.Range(1,100);
 						if(prob<=p1)
 						{
@@ -163,7 +163,7 @@ public class MatchPropertyMain
 						}
 						else if(prob>p1&&prob<=p1+p2)
 						{
-							relationheros.Add(fheros[0]);relationheros.Add(mainhero);relationheros.Add(fheros[1]);
+							relationheros.Add(fheros[0]);relationheros.Add(mainhero);if(fheros.Count>1)relationheros.Add(fheros[1]);
 						}
 					}
 				}
@@ -214,7 +214,7 @@ public class MatchPropertyMain
 						}
 						else if(prob>p1&&prob<=p1+p2)
 						{
-							relationheros.Add(fheros[0]);relationheros.Add(mainhero);relationheros.Add(fheros[1]);
+							relationheros.Add(fheros[0]);relationheros.Add(mainhero);if(fheros.Count>1)relationheros.Add(fheros[1]);
 						}
 					}
 				}

@@ -373,14 +373,16 @@ public class MatchView : MonoBehaviour {
                     }
                 }
             }
-            // Unlike my side, this loop does not check stance.
+            // As on my side, "z" heroes stay out of the duel lists, as they have no court object.
             foreach (HeroJson json in Globals.It.MainPlayer.proMain.lNpcHeroList) {
-                switch (json.pos)
-                {
-                    case 1: Globals.It.MainPlayer.matchMain.NpcGK = json; break;
-                    case 2: Globals.It.MainPlayer.matchMain.lNpcDFList.Add(json); break;
-                    case 3: Globals.It.MainPlayer.matchMain.lNpcCFList.Add(json); break;
-                    case 4: Globals.It.MainPlayer.matchMain.lNpcFWList.Add(json); break;
+                if (json.stance != "z") {
+                    switch (json.pos)
+                    {
+                        case 1: Globals.It.MainPlayer.matchMain.NpcGK = json; break;
+                        case 2: Globals.It.MainPlayer.matchMain.lNpcDFList.Add(json); break;
+                        case 3: Globals.It.MainPlayer.matchMain.lNpcCFList.Add(json); break;
+                        case 4: Globals.It.MainPlayer.matchMain.lNpcFWList.Add(json); break;
+                    }
                 }
             }
 

@@ -28,14 +28,18 @@ public class MyFighter : MonoBehaviour
 		tili=hero.nowtili;
 		bipin=hero.bipin;
 		maxtili=hero.tili;
-		// Head prefabs live at Heads/<templateid>/<templateid>; a missing one leaves heroobj null.
+		// Head prefabs live at Heads/<templateid>/<templateid>; a missing one leaves heroobj null,
+		// and the card is shown without a head.
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
-		GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-		temp.transform.SetParent(transform);
-		temp.transform.localScale = new Vector3(1f, 1f, 1f);
-		RectTransform rt2 = temp.GetComponent<RectTransform>();
-		// Zero sizeDelta makes the head fill its parent when anchors stretch.
-		rt2.sizeDelta=new Vector2(0,0);
+		if (heroobj != null)
+		{
+			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
+			temp.transform.SetParent(transform);
+			temp.transform.localScale = new Vector3(1f, 1f, 1f);
+			RectTransform rt2 = temp.GetComponent<RectTransform>();
+			// Zero sizeDelta makes the head fill its parent when anchors stretch.
+			rt2.sizeDelta=new Vector2(0,0);
+		}
 		// Positions 1-4 pick posimg entries 0-3; other values keep the current sprite.
 		switch(hero.pos)
 		{

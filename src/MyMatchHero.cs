@@ -17,11 +17,14 @@ public class MyMatchHero : MonoBehaviour {
 		maxtili = hero.tili;
 		bipin=hero.bipin;
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
-		GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-		temp.transform.SetParent(transform);
-		temp.transform.localScale = new Vector3(1f, 1f, 1f);
-		RectTransform rt2 = temp.GetComponent<RectTransform>();
-		rt2.sizeDelta=new Vector2(0,0);
+		if (heroobj != null)
+		{
+			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
+			temp.transform.SetParent(transform);
+			temp.transform.localScale = new Vector3(1f, 1f, 1f);
+			RectTransform rt2 = temp.GetComponent<RectTransform>();
+			rt2.sizeDelta=new Vector2(0,0);
+		}
 
 	}
 

@@ -29,13 +29,16 @@ public class NpcFighter : MonoBehaviour {
 		dmg = 0;
 		textdmg.enabled = false;
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
-		GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-		temp.transform.SetParent(transform);
-		temp.transform.localScale = new Vector3(1f, 1f, 1f);
-		// Zeroes local rotation so the head does not inherit the card's rotation.
-		temp.transform.localEulerAngles = new Vector3 (0, 0, 0);
-		RectTransform rt2 = temp.GetComponent<RectTransform>();
-		rt2.sizeDelta=new Vector2(0,0);
+		if (heroobj != null)
+		{
+			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
+			temp.transform.SetParent(transform);
+			temp.transform.localScale = new Vector3(1f, 1f, 1f);
+			// Zeroes local rotation so the head does not inherit the card's rotation.
+			temp.transform.localEulerAngles = new Vector3 (0, 0, 0);
+			RectTransform rt2 = temp.GetComponent<RectTransform>();
+			rt2.sizeDelta=new Vector2(0,0);
+		}
 		switch(hero.pos)
 		{
 		case 1:

@@ -300,18 +300,18 @@ public class PvpMatchView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Picks a new duel leader for my side, and re-rolls if the draw repeats the current leader.
-	/// Lines 0 and 2 read myfighter.id without a null check, so they rely on an earlier pick. Line
-	/// 0 keeps the same leader when only one forward exists.
+	/// Picks a new duel leader for my side, and re-rolls if the draw repeats the current leader,
+	/// unless he is the only one on that line. Lines 0 and 2 read myfighter.id without a null
+	/// check, so they rely on an earlier pick. Line 0 keeps the same leader when no forward exists.
 	/// </summary>
 	private void pickMyHero(int myline){
 		switch (myline) {
 		case 0:
 			int idx_o = Globals.It.MainPlayer.matchMain.lMyFWList.Count;
 			int index_o;
-			if (idx_o > 1) {
+			if (idx_o > 0) {
 				index_o = UnityEngine.Random.Range (0, idx_o);
-				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyFWList [index_o].id) {
+				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyFWList [index_o].id && idx_o > 1) {
 					pickMyHero (myline);
 				} else {
 					myfighter = Globals.It.MainPlayer.matchMain.lMyFWList [index_o];
@@ -321,9 +321,9 @@ public class PvpMatchView : MonoBehaviour {
 		case 1:
 			int index_t = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyCFList.Count);
 			if (myfighter != null) {
-				// Re-rolling by recursion never ends if the midfield list holds a single hero who
-				// is already the leader.
-				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyCFList [index_t].id) {
+				// A single midfielder who is already the leader is kept, as re-rolling would never
+				// end.
+				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyCFList [index_t].id && Globals.It.MainPlayer.matchMain.lMyCFList.Count > 1) {
 					pickMyHero (myline);
 				} else {
 					myfighter = Globals.It.MainPlayer.matchMain.lMyCFList [index_t];
@@ -334,7 +334,7 @@ public class PvpMatchView : MonoBehaviour {
 			break;
 		case 2:
 			int index_th = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyDFList.Count);
-			if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyDFList [index_th].id) {
+			if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyDFList [index_th].id && Globals.It.MainPlayer.matchMain.lMyDFList.Count > 1) {
 				pickMyHero (myline);
 			} else {
 				myfighter = Globals.It.MainPlayer.matchMain.lMyDFList [index_th];
@@ -354,9 +354,9 @@ public class PvpMatchView : MonoBehaviour {
 		case 0:
 			int idx_o = Globals.It.MainPlayer.matchMain.lPvpFWList.Count;
 			int index_o;
-			if (idx_o > 1) {
+			if (idx_o > 0) {
 				index_o =UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpFWList.Count);
-				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpFWList [index_o].id) {
+				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpFWList [index_o].id && idx_o > 1) {
 					pickNpcHero (npcline);
 				} else {
 					npcfighter = Globals.It.MainPlayer.matchMain.lPvpFWList [index_o];
@@ -366,7 +366,7 @@ public class PvpMatchView : MonoBehaviour {
 		case 1:
 			int index_t = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpCFList.Count);
 			if (npcfighter != null) {
-				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpCFList [index_t].id) {
+				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpCFList [index_t].id && Globals.It.MainPlayer.matchMain.lPvpCFList.Count > 1) {
 					pickNpcHero (npcline);
 				} else {
 					npcfighter = Globals.It.MainPlayer.matchMain.lPvpCFList [index_t];
@@ -377,7 +377,7 @@ public class PvpMatchView : MonoBehaviour {
 			break;
 		case 2:
 			int index_th = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpDFList.Count);
-			if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpDFList [index_th].id) {
+			if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpDFList [index_th].id && Globals.It.MainPlayer.matchMain.lPvpDFList.Count > 1) {
 				pickNpcHero (npcline);
 			} else {
 				npcfighter = Globals.It.MainPlayer.matchMain.lPvpDFList [index_th];

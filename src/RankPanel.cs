@@ -35,7 +35,7 @@ public class RankPanel : MonoBehaviour {
                 data.ranklist[i].jf, data.ranklist[i].winnum);
             newRank.transform.SetParent(grid.transform);
             // SetParent keeps world scale by default, so scale is reset to match the grid.
-            newRank.transform.localScale = new Vector2(1, 1);
+            newRank.transform.localScale = new Vector3(1, 1, 1);
         }
     }
     public void Close()

@@ -125,7 +125,7 @@ public class ShopView : MonoBehaviour {
 		if (shopcategory == 3) {
 			hbtext.text = "剩余竞技点："+Globals.It.MainPlayer.proMain.ijjcgold;        
 		} else if (shopcategory == 4) {
-			hbtext.text = "剩余球魂："+Globals.It.MainPlayer.proMain.ismeltnum;       
+			qhtext.text = "剩余球魂："+Globals.It.MainPlayer.proMain.ismeltnum;       
 		}
 	}
 }

@@ -123,7 +123,7 @@ public class TrainingView : MonoBehaviour
                     {
                         s.SetData(herojson);
                     }
-                    if (herojson.templateid == 1500302 && herojson.level >= 5)
+                    if (s.hid == herojson.id && herojson.templateid == 1500302 && herojson.level >= 5)
                     {
                         Canvas can = go.GetComponent<Canvas>();
                         can.sortingOrder = 3;

@@ -228,4 +228,79 @@ public class ArenaTests : GameTest
         Assert.Null(View<MessageBoxView>());
         Assert.Equal(10, Me.jjcticket);
     }
+
+    ArenaPlayer Blue
+    {
+        get { return server.State.arenaPlayers.Find(p => p.cid == 2002); }
+    }
+
+    void FightBlue()
+    {
+        OpenArena();
+        SignUpAndChoose(1);
+        Tap("fight");
+        UntilView<PvpMatchView>();
+    }
+
+    /// <summary>
+    /// One midfielder a side, neither tiring: after a drawn duel the pass picks each lone
+    /// midfielder again, until the time runs out.
+    /// </summary>
+    [Fact]
+    public void LoneMidfieldersPassUntilTimeOut()
+    {
+        lock (server.State)
+        {
+            Me.heroes.ForEach(h => { h.tl = 100000; h.bp = 1; h.st = h.pos == 3 && h.id != 506 ? "z" : h.st; });
+            Blue.heroes.RemoveAll(h => h.pos == 3 && h.id != 200206);
+            Blue.heroes.ForEach(h => { h.tl = 100000; h.bp = 1; });
+        }
+        FightBlue();
+        UntilShows("传球!");
+        Until(() => Host.Find("PvpMatchView(Clone)/lose") != null, "lose panel");
+        Assert.True(Sent(11004, "\"iswin\":false"));
+        Assert.Empty(Host.Errors);
+    }
+
+    /// <summary>
+    /// One forward (511 benched): the rival keeper stops my midfielder, the ball goes to my
+    /// forward line, and my lone forward leads the next duel.
+    /// </summary>
+    [Fact]
+    public void LoneForwardLeadsOnTheForwardLine()
+    {
+        lock (server.State)
+        {
+            Me.FindHero(511).st = "z";
+            Me.heroes.ForEach(h => { h.tl = 1000; h.bp = h.pos == 3 ? 5000 : 1; });
+            Blue.heroes.ForEach(h => { h.tl = h.pos == 1 ? 100000 : h.pos == 2 ? 1000 : 10; h.bp = h.pos == 1 ? 100000 : 1; });
+        }
+        FightBlue();
+        UntilShows("MyFighter(Clone)/name  Text=\"林射手\"");
+        Assert.Empty(Host.Errors);
+    }
+
+    /// <summary>
+    /// Two-hero bonds of template 4 (type 0) in both midfields, every roll in the band of two
+    /// partners: each leader duels beside his one partner.
+    /// </summary>
+    [Fact]
+    public void TwoHeroBondsDuelInPairs()
+    {
+        lock (server.State)
+        {
+            RelationTemplate t = server.State.relationTemplates.Find(r => r.id == 4);
+            t.prob1 = 0;
+            t.prob2 = 99;
+            Me.relations.Find(r => r.id == 702).heroids = new[] { 506, 507 };
+            Me.FindHero(508).st = "z";
+            Me.FindHero(509).st = "z";
+            Blue.relations[0].tid = 4;
+            Blue.relations[0].heroids = new[] { 200206, 200207 };
+            Blue.heroes.RemoveAll(h => h.id == 200208 || h.id == 200209);
+        }
+        FightBlue();
+        Until(() => GameObject.FindGameObjectsWithTag("MyFighter").Length == 2 && GameObject.FindGameObjectsWithTag("NpcFighter").Length == 2, "duel in pairs");
+        Assert.Empty(Host.Errors);
+    }
 }

@@ -192,4 +192,47 @@ public class ChallengeTests : GameTest
         Assert.Null(View<MessageBoxView>());
         Assert.Equal(4, Me.clgid);
     }
+
+    /// <summary>
+    /// Template 1021 has no head art: both midfields are built and duel without heads.
+    /// </summary>
+    [Fact]
+    public void HeroesWithoutHeadArtStillPlay()
+    {
+        lock (server.State)
+        {
+            server.State.heroTemplates.Add(new HeroTemplate { tid = 1021, name = "无名氏", power = 300, pos = 3 });
+            Me.heroes.ForEach(h => h.tid = h.pos == 3 ? 1021 : h.tid);
+            server.State.FindChallenge(3).heroes.ForEach(h => h.tid = h.pos == 3 ? 1021 : h.tid);
+        }
+        Challenge(100000, 1, 100000, 1);
+        Assert.Equal(11, GameObject.FindGameObjectsWithTag("MyMatchHero").Length);
+        Assert.Equal(11, GameObject.FindGameObjectsWithTag("NpcMatchHero").Length);
+        UntilShows("MyFighter(Clone)/name  Text=\"无名氏\"");
+        UntilShows("NpcFighter(Clone)/name  Text=\"无名氏\"");
+        Assert.Empty(Host.Errors);
+    }
+
+    /// <summary>
+    /// A benched hero (朱飞翼) in the challenge team stays off the court and out of the duels.
+    /// </summary>
+    [Fact]
+    public void BenchedNpcHeroNeverDuels()
+    {
+        lock (server.State)
+        {
+            server.State.FindChallenge(3).heroes.RemoveAll(h => h.pos == 3 && h.id != 90306);
+            server.State.FindChallenge(3).heroes.Add(new Hero { id = 90312, tid = 1014, st = "z", pos = 3 });
+        }
+        UnityEngine.Random.InitState(0);
+        Challenge(100000, 1, 100000, 1);
+        System.Collections.Generic.HashSet<string> duelists = new System.Collections.Generic.HashSet<string>();
+        Until(() =>
+        {
+            Host.FindAll("NpcFighter(Clone)/name").ForEach(n => duelists.Add(n.GetComponent<Text>().text));
+            return Host.Find("lose") != null;
+        }, "lose panel");
+        Assert.Contains("孙引擎", duelists);
+        Assert.DoesNotContain("朱飞翼", duelists);
+    }
 }

@@ -94,6 +94,7 @@ public class FormationTests : GameTest
         Host.Drag(Bench("高炮台"), Slot("d3").gameObject);
         Tap("save");
         Until(() => server.Requests().FindLastIndex(r => r.StartsWith("1004 ")) > server.Requests().FindIndex(r => r.StartsWith("4003 ")) && Sent(4003), "save and refresh");
+        Until(() => Globals.It.MainPlayer.proMain.ifid == 2, "the stat reply");
         Host.Run(0.5f);
         Assert.Equal(2, Me.fid);
         Assert.Equal("d3", Me.FindHero(513).st);

@@ -73,8 +73,8 @@ public class ShopTests : GameTest
 
         OpenTab("rlTog", "罗箭头");
         Tap("HeroSP(Clone)/buy");
-        UntilShows("剩余球魂：10");
-        Assert.Contains("当前拥有球魂：10", Screen);
+        UntilShows("qhtext  Text=\"剩余球魂：10\"");
+        Assert.Contains("hbtext  Text=\"\"", Screen);
         Assert.Equal(14, Me.fragments.Single(f => f.tid == 1018).num);
         Assert.Equal(1, Count("sold  Image=sold"));
     }
