@@ -100,7 +100,7 @@ public class ActivityView : MonoBehaviour
 					Data_GetShopInfo msgData = new Data_GetShopInfo();
 					msgData.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
 					msgData.shopCategory = 1;
-					Globals.It.SendMsg<Data_GetShopInfo>(msgData, 12001);
+					Globals.It.SendMsg<Data_GetShopInfo>(msgData, Const_ICommand.GetShopInfo);
 				}
                 break;
             // Only nav 1 has a target. Any other value does nothing.

@@ -132,7 +132,7 @@ public class ArenaView : MonoBehaviour {
         Globals.It.ShowWaiting();
         Data_GetOpInfo json = new Data_GetOpInfo();
         json.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-        Globals.It.SendMsg(json,11002);
+        Globals.It.SendMsg(json,Const_ICommand.GetOpInfo);
     }
     public void SetArenaOpInfo(Data_GetOpInfo_R.Data data)
     {
@@ -199,7 +199,7 @@ public class ArenaView : MonoBehaviour {
         Data_GetPvpMatchInfo json = new Data_GetPvpMatchInfo();
         json.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         json.opid = opid;
-        Globals.It.SendMsg(json, 11003);
+        Globals.It.SendMsg(json, Const_ICommand.GetPvpMatchInfo);
     }
     public void showrank() {
         rankpanel.SetActive(true);
@@ -211,7 +211,7 @@ public class ArenaView : MonoBehaviour {
         Globals.It.ShowWaiting();
         Data_GetRankList json = new Data_GetRankList();
         json.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-        Globals.It.SendMsg(json, 11005);
+        Globals.It.SendMsg(json, Const_ICommand.GetRankList);
     }
     public void showjl()
     {
@@ -219,7 +219,7 @@ public class ArenaView : MonoBehaviour {
 
         Data_GetJJCRwd json = new Data_GetJJCRwd();
         json.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-        Globals.It.SendMsg(json, 11006);
+        Globals.It.SendMsg(json, Const_ICommand.GetJJCRwd);
     }
     public void showArenaRwd(Data_GetJJCRwd_R.Data data)
     {
@@ -341,7 +341,7 @@ public class ArenaView : MonoBehaviour {
             {
                 Data_GetArenaInfo json = new Data_GetArenaInfo();
                 json.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-                Globals.It.SendMsg(json, 11001);
+                Globals.It.SendMsg(json, Const_ICommand.GetArenaInfo);
                 cdtime.text = string.Empty;
                 rtime = string.Empty;
             }

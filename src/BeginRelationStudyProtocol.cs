@@ -39,7 +39,7 @@ public class BeginRelationStudyProtocol : IProtocol {
 
 	public int iCommand {
 		get {
-			return 10003;
+			return Const_ICommand.BeginRelationStudy;
 		}
 	}
 	#endregion

@@ -35,7 +35,7 @@ public class BuyShopSpProtocol : IProtocol {
 
 	public int iCommand {
 		get {
-			return 12002;
+			return Const_ICommand.BuyShopSp;
 		}
 	}
 	#endregion

@@ -30,7 +30,7 @@ public class ChallengeProtocol : IProtocol {
 
 	public int iCommand {
 		get {
-			return 3001;
+			return Const_ICommand.Challenge;
 		}
 	}
 	#endregion

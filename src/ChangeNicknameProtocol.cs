@@ -27,7 +27,7 @@ public class ChangeNicknameProtocol : IProtocol {
 					Data_ChangeChatName nameInfo=new Data_ChangeChatName{
 						characterid=Globals.It.MainPlayer.proMain.iCharacterId,
 						name=getData.data.name};
-					Globals.It.SendChatMsg<Data_ChangeChatName>(nameInfo,99004);
+					Globals.It.SendChatMsg<Data_ChangeChatName>(nameInfo,Const_ICommand.ChangeChatName);
 				};
 				// When chat is not connected, the send is deferred until ChatConnect finishes.
 				if (!Globals.It.ChatConnected) {
@@ -45,7 +45,7 @@ public class ChangeNicknameProtocol : IProtocol {
 
 	public int iCommand {
 		get {
-			return 1006;
+			return Const_ICommand.ChangeNickname;
 		}
 	}
 	#endregion

@@ -45,6 +45,6 @@ public class ChatView : MonoBehaviour {
         sendData.topic = 1;
         sendData.chatOjbect = Globals.It.MainPlayer.proMain.sRoleName;
         sendData.content = content;
-        Globals.It.SendChatMsg<Data_SendChatMsg>(sendData, 99003);
+        Globals.It.SendChatMsg<Data_SendChatMsg>(sendData, Const_ICommand.SendChatMsg);
     }
 }

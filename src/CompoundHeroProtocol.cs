@@ -13,7 +13,7 @@ public class CompoundHeroProtocol : IProtocol
     {
         get
         {
-            return 9002;
+            return Const_ICommand.CompoundHero;
         }
     }
 

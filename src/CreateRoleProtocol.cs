@@ -9,7 +9,7 @@ public class CreateRoleProtocol : IProtocol
     {
         get
         {
-            return 1002;
+            return Const_ICommand.CreateRole;
         }
     }
 

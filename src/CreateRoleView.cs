@@ -22,7 +22,7 @@ public class CreateRoleView : MonoBehaviour {
 			postData.userId = Globals.It.MainPlayer.proMain.iUserID;
 			postData.nickname = sRoleName;
 			
-			Globals.It.SendMsg<Data_CreateRole>(postData, 1002);
+			Globals.It.SendMsg<Data_CreateRole>(postData, Const_ICommand.CreateRole);
 		};
 		
 		Globals.It.ShowWaiting();

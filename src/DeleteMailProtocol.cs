@@ -12,7 +12,7 @@ public class DeleteMailProtocol : IProtocol
     {
         get
         {
-            return 5004;
+            return Const_ICommand.DeleteMail;
         }
     }
 

@@ -9,7 +9,7 @@ public class DengluProtocol : IProtocol
     {
         get
         {
-            return 1001;
+            return Const_ICommand.UserLogin;
         }
     }
 

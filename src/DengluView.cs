@@ -18,12 +18,12 @@ public class DengluView : MonoBehaviour
 
     public void onLogin()
     {
-        _send(1001);
+        _send(Const_ICommand.UserLogin);
     }
 
     public void onRegister()
     {
-        _send(1000);
+        _send(Const_ICommand.UserRegister);
     }
 
     /// <summary>

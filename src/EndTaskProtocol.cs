@@ -12,7 +12,7 @@ public class EndTaskProtocol : IProtocol
     {
         get
         {
-            return 8004;
+            return Const_ICommand.EndTask;
         }
     }
 

@@ -195,7 +195,7 @@ public class FameView : MonoBehaviour
 		data1001011.itemid = itemid;
 		// The request goes out with message id 9002 and carries only the character id and the
 		// fragment item id.
-		Globals.It.SendMsg(data1001011, 9002);
+		Globals.It.SendMsg(data1001011, Const_ICommand.CompoundHero);
 		if(Globals.It.MainPlayer.proMain.GuideStep == 2)
 		{
 			// Returns the compose button to sorting order 0 once the guide step has used it.

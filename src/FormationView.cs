@@ -498,7 +498,7 @@ public class FormationView : MonoBehaviour
 			data.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
 			data.herolist = herolist;
 			data.fid = fid;
-			Globals.It.SendMsg<Data_Formation>(data, 4003);
+			Globals.It.SendMsg<Data_Formation>(data, Const_ICommand.SaveFormation);
 		}
 		else
 		{
@@ -590,7 +590,7 @@ public class FormationView : MonoBehaviour
 		Globals.It.ShowWaiting();
 		Data_GetRelationStudy data = new Data_GetRelationStudy();
 		data.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetRelationStudy>(data, 10002);
+		Globals.It.SendMsg<Data_GetRelationStudy>(data, Const_ICommand.GetRelationStudy);
 		
 	}
 

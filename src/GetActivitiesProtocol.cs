@@ -9,7 +9,7 @@ public class GetActivitiesProtocol : IProtocol
     {
         get
         {
-            return 13001;
+            return Const_ICommand.GetActivities;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetArenaInfoProtocol : IProtocol
     {
         get
         {
-            return 11001;
+            return Const_ICommand.GetArenaInfo;
         }
     }
 

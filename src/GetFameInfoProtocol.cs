@@ -12,7 +12,7 @@ public class GetFameInfoProtocol : IProtocol
     {
         get
         {
-            return 9001;
+            return Const_ICommand.GetFameInfo;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetHeroListProtocol : IProtocol
     {
         get
         {
-            return 4001;
+            return Const_ICommand.GetHeroList;
         }
     }
 

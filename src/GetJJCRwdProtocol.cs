@@ -12,7 +12,7 @@ public class GetJJCRwdProtocol : IProtocol
     {
         get
         {
-            return 11006;
+            return Const_ICommand.GetJJCRwd;
         }
     }
 

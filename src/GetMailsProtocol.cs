@@ -12,7 +12,7 @@ public class GetMailsProtocol : IProtocol
     {
         get
         {
-            return 5001;
+            return Const_ICommand.GetMails;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetMyFameInfoProtocol : IProtocol
     {
         get
         {
-            return 9003;
+            return Const_ICommand.GetMyFameInfo;
         }
     }
 

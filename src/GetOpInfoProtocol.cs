@@ -12,7 +12,7 @@ public class GetOpInfoProtocol : IProtocol
     {
         get
         {
-            return 11002;
+            return Const_ICommand.GetOpInfo;
         }
     }
 

@@ -9,7 +9,7 @@ public class GetPvpMatchInfoProtocol : IProtocol
     {
         get
         {
-            return 11003;
+            return Const_ICommand.GetPvpMatchInfo;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetRankListProtocol : IProtocol
     {
         get
         {
-            return 11005;
+            return Const_ICommand.GetRankList;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetRelationResultProtocol : IProtocol
     {
         get
         {
-            return 10004;
+            return Const_ICommand.GetRelationResult;
         }
     }
 

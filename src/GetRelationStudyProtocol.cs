@@ -12,7 +12,7 @@ public class GetRelationStudyProtocol : IProtocol
     {
         get
         {
-            return 10002;
+            return Const_ICommand.GetRelationStudy;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetRelationTempListProtocol : IProtocol
     {
         get
         {
-            return 10001;
+            return Const_ICommand.GetRelationTempList;
         }
     }
 

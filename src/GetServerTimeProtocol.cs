@@ -12,7 +12,7 @@ public class GetServerTimeProtocol : IProtocol
     {
         get
         {
-            return 998;
+            return Const_ICommand.GetServerTime;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetServerlistProtocol : IProtocol
     {
         get
         {
-            return 999;
+            return Const_ICommand.GetServerlist;
         }
     }
 

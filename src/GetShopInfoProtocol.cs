@@ -12,7 +12,7 @@ public class GetShopInfoProtocol : IProtocol
     {
         get
         {
-            return 12001;
+            return Const_ICommand.GetShopInfo;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetSignInfoProtocol : IProtocol
     {
         get
         {
-            return 14001;
+            return Const_ICommand.GetSignInfo;
         }
     }
 

@@ -12,7 +12,7 @@ public class GetSmeltInfoProtocol : IProtocol
     {
         get
         {
-            return 4007;
+            return Const_ICommand.GetSmeltInfo;
         }
     }
 

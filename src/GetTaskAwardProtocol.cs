@@ -12,7 +12,7 @@ public class GetTaskAwardProtocol : IProtocol
     {
         get
         {
-            return 8005;
+            return Const_ICommand.GetTaskAward;
         }
     }
 

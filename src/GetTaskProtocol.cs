@@ -12,7 +12,7 @@ public class GetTaskProtocol : IProtocol
     {
         get
         {
-            return 8001;
+            return Const_ICommand.GetTask;
         }
     }
 

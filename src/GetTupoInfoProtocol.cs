@@ -12,7 +12,7 @@ public class GetTupoInfoProtocol : IProtocol
     {
         get
         {
-            return 4005;
+            return Const_ICommand.GetTupoInfo;
         }
     }
 

@@ -552,7 +552,7 @@ public class Globals : MonoBehaviour
         System.Action con = () =>
             {
                 Data_LoginChatServer data = new Data_LoginChatServer { id = Globals.It.MainPlayer.proMain.iCharacterId, placeId = 1000 };
-                Globals.It.SendChatMsg(data, 99001);
+                Globals.It.SendChatMsg(data, Const_ICommand.LoginChatServer);
             };
         if (!Globals.It.ChatConnected)
         {
@@ -660,7 +660,7 @@ public class Globals : MonoBehaviour
         System.Action callback = () =>
             {
                 Data_RoleEnterGame data = new Data_RoleEnterGame { userId = MainPlayer.proMain.iUserID };
-                It.SendMsg(data, 1003);
+                It.SendMsg(data, Const_ICommand.RoleEnterGame);
             };
         It.ShowWaiting();
         if (!Connected)
@@ -729,7 +729,7 @@ public class Globals : MonoBehaviour
                 // onlinegold is sent as 0. The server's reply is expected to drive the refresh
                 // from here.
                 Data_PlayerStat data = new Data_PlayerStat { characterId = MainPlayer.proMain.iCharacterId, onlinegold = 0 };
-                It.SendMsg(data, 1004);
+                It.SendMsg(data, Const_ICommand.PlayerStat);
             }
             else
             {
@@ -1051,7 +1051,7 @@ public class Globals : MonoBehaviour
         {
             characterId = It.MainPlayer.proMain.iCharacterId
         };
-        It.SendMsg(data, 10001);
+        It.SendMsg(data, Const_ICommand.GetRelationTempList);
     }
 
     public void DestoryRelationView()
@@ -1106,7 +1106,7 @@ public class Globals : MonoBehaviour
         {
             characterId = It.MainPlayer.proMain.iCharacterId
         };
-        It.SendMsg(data, 9003);
+        It.SendMsg(data, Const_ICommand.GetMyFameInfo);
     }
 
     public void DestoryFameView()
@@ -1129,7 +1129,7 @@ public class Globals : MonoBehaviour
             {
                 characterId = It.MainPlayer.proMain.iCharacterId
             };
-            It.SendMsg(data, 9001);
+            It.SendMsg(data, Const_ICommand.GetFameInfo);
         }
     }
 
@@ -1597,7 +1597,7 @@ public class Globals : MonoBehaviour
         // Reuses the Data_PlayerStat payload under command 4001 to fetch the hero list. onlinegold
         // keeps its default value.
         Data_PlayerStat data = new Data_PlayerStat { characterId = MainPlayer.proMain.iCharacterId };
-        It.SendMsg(data, 4001);
+        It.SendMsg(data, Const_ICommand.GetHeroList);
     }
 
     /// <summary>

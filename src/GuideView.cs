@@ -283,7 +283,7 @@ public class GuideView : MonoBehaviour
         Data_ChangeNickname data = new Data_ChangeNickname();
         data.nickname = nameinput.text.Trim();
 
-        Globals.It.SendMsg<Data_ChangeNickname>(data, 1006);
+        Globals.It.SendMsg<Data_ChangeNickname>(data, Const_ICommand.ChangeNickname);
 
 
     }
@@ -296,6 +296,6 @@ public class GuideView : MonoBehaviour
         Data_ChangeNickname data = new Data_ChangeNickname();
         data.nickname = string.Empty;
 
-        Globals.It.SendMsg<Data_ChangeNickname>(data, 1006);
+        Globals.It.SendMsg<Data_ChangeNickname>(data, Const_ICommand.ChangeNickname);
 	}
 }

@@ -12,7 +12,7 @@ public class HeroLvUpProtocol : IProtocol
     {
         get
         {
-            return 4002;
+            return Const_ICommand.HeroLvUp;
         }
     }
 

@@ -106,7 +106,7 @@ public class HeroSP : MonoBehaviour {
 					itemId=id,
 					shopCategory=category
 				};
-				Globals.It.SendMsg<Data_BuyShopSp>(data, 12002);
+				Globals.It.SendMsg<Data_BuyShopSp>(data, Const_ICommand.BuyShopSp);
 				Globals.It.ShowWaitingImmediate ();
 			}
 		} else if (category == 4) {
@@ -119,7 +119,7 @@ public class HeroSP : MonoBehaviour {
 					itemId=id,
 					shopCategory=category
 				};
-				Globals.It.SendMsg<Data_BuyShopSp>(data, 12002);
+				Globals.It.SendMsg<Data_BuyShopSp>(data, Const_ICommand.BuyShopSp);
 				Globals.It.ShowWaitingImmediate ();
 			}
 		}

@@ -76,7 +76,7 @@ public class HeroTrain : MonoBehaviour {
         data.onlinegold = Globals.It.MainPlayer.proMain.onlinegold;
         data.itemid = 0;
 
-        Globals.It.SendMsg<Data_HeroLvUp>(data, 4002);
+        Globals.It.SendMsg<Data_HeroLvUp>(data, Const_ICommand.HeroLvUp);
 
     }
 

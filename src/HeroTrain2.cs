@@ -102,7 +102,7 @@ public class HeroTrain2 : MonoBehaviour
         data.onlinegold = Globals.It.MainPlayer.proMain.onlinegold;
         data.itemid = 0;
 
-        Globals.It.SendMsg<Data_HeroLvUp>(data, 4002);
+        Globals.It.SendMsg<Data_HeroLvUp>(data, Const_ICommand.HeroLvUp);
 
     
 
@@ -116,7 +116,7 @@ public class HeroTrain2 : MonoBehaviour
         data.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         data.heroid = hid;
 
-        Globals.It.SendMsg<Data_GetTupoInfo>(data, 4005);
+        Globals.It.SendMsg<Data_GetTupoInfo>(data, Const_ICommand.GetTupoInfo);
 
 
 

@@ -11,7 +11,7 @@ public class HeroTupoProtocol : IProtocol
     {
         get
         {
-            return 4006;
+            return Const_ICommand.HeroTupo;
         }
     }
 

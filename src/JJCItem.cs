@@ -30,7 +30,7 @@ public class JJCItem : MonoBehaviour {
 				itemId=itemid,
 				shopCategory=3
 			};
-			Globals.It.SendMsg<Data_BuyShopSp>(data, 12002);
+			Globals.It.SendMsg<Data_BuyShopSp>(data, Const_ICommand.BuyShopSp);
 			Globals.It.ShowWaiting ();
 		}
 	}

@@ -12,7 +12,7 @@ public class JiXunProtocol : IProtocol
     {
         get
         {
-            return 1005;
+            return Const_ICommand.JiXun;
         }
     }
 

@@ -47,7 +47,7 @@ public class JixunView : MonoBehaviour
             Data_JiXun data = new Data_JiXun();
             data.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
 
-            Globals.It.SendMsg<Data_JiXun>(data, 1005);
+            Globals.It.SendMsg<Data_JiXun>(data, Const_ICommand.JiXun);
 
         }
         else

@@ -12,7 +12,7 @@ public class LQMailItemProtocol : IProtocol
     {
         get
         {
-            return 5005;
+            return Const_ICommand.LQMailItem;
         }
     }
 

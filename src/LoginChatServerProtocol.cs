@@ -12,7 +12,7 @@ public class LoginChatServerProtocol : IProtocol
     {
         get
         {
-            return 99001;
+            return Const_ICommand.LoginChatServer;
         }
     }
 

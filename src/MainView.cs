@@ -43,7 +43,7 @@ public class MainView : MonoBehaviour {
 		if(pauseStatus==false){
 			Data_GetServerTime reqMsg=new Data_GetServerTime();
 			reqMsg.type=2;
-			Globals.It.SendMsg<Data_GetServerTime>(reqMsg,998);
+			Globals.It.SendMsg<Data_GetServerTime>(reqMsg,Const_ICommand.GetServerTime);
 		}
 	}
 
@@ -57,7 +57,7 @@ public class MainView : MonoBehaviour {
 		Globals.It.ShowWaitingImmediate ();
 		Data_GetMails reqInfo=new Data_GetMails ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetMails>(reqInfo,5001);
+		Globals.It.SendMsg<Data_GetMails>(reqInfo,Const_ICommand.GetMails);
 	}
 
 	public void onSmeltClick()
@@ -65,7 +65,7 @@ public class MainView : MonoBehaviour {
 		Globals.It.ShowWaitingImmediate ();
 		Data_GetSmeltInfo reqInfo=new Data_GetSmeltInfo ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetSmeltInfo>(reqInfo,4007);
+		Globals.It.SendMsg<Data_GetSmeltInfo>(reqInfo,Const_ICommand.GetSmeltInfo);
 	}
 	
 	public void onActivityClick()
@@ -73,7 +73,7 @@ public class MainView : MonoBehaviour {
 		Globals.It.ShowWaitingImmediate ();
 		Data_GetActivities reqInfo=new Data_GetActivities ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetActivities>(reqInfo,13001);
+		Globals.It.SendMsg<Data_GetActivities>(reqInfo,Const_ICommand.GetActivities);
 	}
 	
 	public void onSignClick()
@@ -81,7 +81,7 @@ public class MainView : MonoBehaviour {
 		Globals.It.ShowWaitingImmediate ();
 		Data_GetSignInfo reqInfo=new Data_GetSignInfo ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetSignInfo>(reqInfo,14001);
+		Globals.It.SendMsg<Data_GetSignInfo>(reqInfo,Const_ICommand.GetSignInfo);
 	}
 
 	public void onTrainClick ()
@@ -115,7 +115,7 @@ public class MainView : MonoBehaviour {
 
 		Data_GetMyFameInfo reqInfo=new Data_GetMyFameInfo ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetMyFameInfo>(reqInfo,9003);
+		Globals.It.SendMsg<Data_GetMyFameInfo>(reqInfo,Const_ICommand.GetMyFameInfo);
 
 		if (Globals.It.MainPlayer.proMain.GuideStep == 2) {
 			showfame(0);
@@ -128,7 +128,7 @@ public class MainView : MonoBehaviour {
 		
 		Data_GetArenaInfo reqInfo=new Data_GetArenaInfo ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetArenaInfo>(reqInfo,11001);
+		Globals.It.SendMsg<Data_GetArenaInfo>(reqInfo,Const_ICommand.GetArenaInfo);
 		
 		ChangeBtnStatus ("arena");
 	}
@@ -137,7 +137,7 @@ public class MainView : MonoBehaviour {
 		Globals.It.ShowWaitingImmediate ();
 		Data_GetTask reqInfo=new Data_GetTask ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
-		Globals.It.SendMsg<Data_GetTask>(reqInfo,8001);
+		Globals.It.SendMsg<Data_GetTask>(reqInfo,Const_ICommand.GetTask);
 	}
 	public void showTaskView()
 	{
@@ -164,7 +164,7 @@ public class MainView : MonoBehaviour {
 			Data_GetShopInfo reqInfo=new Data_GetShopInfo ();
 			reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
 			reqInfo.shopCategory=1;
-			Globals.It.SendMsg<Data_GetShopInfo>(reqInfo,12001);
+			Globals.It.SendMsg<Data_GetShopInfo>(reqInfo,Const_ICommand.GetShopInfo);
 		}
 		
 		ChangeBtnStatus ("shop");
@@ -211,7 +211,7 @@ public class MainView : MonoBehaviour {
 		Data_PlayerStat reqInfo=new Data_PlayerStat ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
 		reqInfo.onlinegold=Globals.It.MainPlayer.proMain.onlinegold+Globals.It.MainPlayer.proMain.iclggold;
-		Globals.It.SendMsg<Data_PlayerStat>(reqInfo,1004);
+		Globals.It.SendMsg<Data_PlayerStat>(reqInfo,Const_ICommand.PlayerStat);
 	}
 
 	public void ShowView()
@@ -235,7 +235,7 @@ public class MainView : MonoBehaviour {
 		Data_Challenge reqInfo=new Data_Challenge ();
 		reqInfo.characterId=Globals.It.MainPlayer.proMain.iCharacterId;
 		reqInfo.challengeid=Globals.It.MainPlayer.proMain.iclgid;
-		Globals.It.SendMsg<Data_Challenge>(reqInfo,3001);
+		Globals.It.SendMsg<Data_Challenge>(reqInfo,Const_ICommand.Challenge);
 	}
 
 	public void showChatMsg(Data_ChatMsg_R msg)

@@ -9,7 +9,7 @@ public class MatchResultProtocol : IProtocol
     {
         get
         {
-            return 3002;
+            return Const_ICommand.MatchResult;
         }
     }
 

@@ -319,7 +319,7 @@ public class MatchView : MonoBehaviour {
               Data_MacthResult senddata = new Data_MacthResult();
               senddata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
               senddata.challengeid = Globals.It.MainPlayer.proMain.iclgid;
-              Globals.It.SendMsg(senddata,3002);
+              Globals.It.SendMsg(senddata,Const_ICommand.MatchResult);
           }      
           else{
               battlefield.SetActive(false);

@@ -12,7 +12,7 @@ public class PlayerStatProtocol : IProtocol
     {
         get
         {
-            return 1004;
+            return Const_ICommand.PlayerStat;
         }
     }
 

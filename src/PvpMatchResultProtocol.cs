@@ -12,7 +12,7 @@ public class PvpMatchResultProtocol : IProtocol
     {
         get
         {
-            return 11004;
+            return Const_ICommand.PvpMatchResult;
         }
     }
 

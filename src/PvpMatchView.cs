@@ -233,7 +233,7 @@ public class PvpMatchView : MonoBehaviour {
 			characterId = Globals.It.MainPlayer.proMain.iCharacterId,
 			iswin = iswin
 		};
-		Globals.It.SendMsg<Data_PvpMacthResult> (pvpMacthResult, 11004);
+		Globals.It.SendMsg<Data_PvpMacthResult> (pvpMacthResult, Const_ICommand.PvpMatchResult);
 	}
 
 	public void MatchWin(){

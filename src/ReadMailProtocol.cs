@@ -12,7 +12,7 @@ public class ReadMailProtocol : IProtocol
     {
         get
         {
-            return 5003;
+            return Const_ICommand.ReadMail;
         }
     }
 

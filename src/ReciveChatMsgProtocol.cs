@@ -12,7 +12,7 @@ public class ReciveChatMsgProtocol : IProtocol
     {
         get
         {
-            return 99002;
+            return Const_ICommand.ReciveChatMsg;
         }
     }
 

@@ -12,7 +12,7 @@ public class RefreshAllTaskProtocol : IProtocol
     {
         get
         {
-            return 8002;
+            return Const_ICommand.RefreshAllTask;
         }
     }
 

@@ -12,7 +12,7 @@ public class RefreshShopSpProtocol : IProtocol
     {
         get
         {
-            return 12003;
+            return Const_ICommand.RefreshShopSp;
         }
     }
 

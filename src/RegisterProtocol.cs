@@ -12,7 +12,7 @@ public class RegisterProtocol : IProtocol
     {
         get
         {
-            return 1000;
+            return Const_ICommand.UserRegister;
         }
     }
 

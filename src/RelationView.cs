@@ -298,7 +298,7 @@ public class RelationView : MonoBehaviour {
 				heroids = lrjson,
 				onlinegold = Globals.It.MainPlayer.proMain.onlinegold
 			};
-			Globals.It.SendMsg<Data_BeginRelationStudy>(data, 10003);
+			Globals.It.SendMsg<Data_BeginRelationStudy>(data, Const_ICommand.BeginRelationStudy);
 		}
 		showpeiyang(0);
 	}
@@ -312,7 +312,7 @@ public class RelationView : MonoBehaviour {
 		Data_GetRelationResult data = new Data_GetRelationResult () {
 			characterId = Globals.It.MainPlayer.proMain.iCharacterId
 		};
-		Globals.It.SendMsg<Data_GetRelationResult>(data, 10004);
+		Globals.It.SendMsg<Data_GetRelationResult>(data, Const_ICommand.GetRelationResult);
 		if (Globals.It.MainPlayer.proMain.GuideStep == 5) {
 			showchakan(0);
 		}

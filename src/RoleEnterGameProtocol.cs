@@ -12,7 +12,7 @@ public class RoleEnterGameProtocol : IProtocol
     {
         get
         {
-            return 1003;
+            return Const_ICommand.RoleEnterGame;
         }
     }
 

@@ -12,7 +12,7 @@ public class SaveFormationProtocol : IProtocol
     {
         get
         {
-            return 4003;
+            return Const_ICommand.SaveFormation;
         }
     }
 

@@ -110,7 +110,7 @@ public class ShopView : MonoBehaviour {
 			onlinegold=Globals.It.MainPlayer.proMain.onlinegold,
 			shopCategory=shopcategory
 		};
-		Globals.It.SendMsg<Data_RefreshShopSp>(data, 12003);
+		Globals.It.SendMsg<Data_RefreshShopSp>(data, Const_ICommand.RefreshShopSp);
 	}
 
 	public void showVipInfo()

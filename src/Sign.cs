@@ -84,7 +84,7 @@ public class Sign : MonoBehaviour
         signUp.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         // dayid is only set when SetData got a non-null info, so a signed-day cell sends 0.
         signUp.dayid = dayid;
-        Globals.It.SendMsg<Data_SignUp>(signUp, 14002);
+        Globals.It.SendMsg<Data_SignUp>(signUp, Const_ICommand.SignUp);
         Globals.It.ShowWaiting();
     }
 }

@@ -12,7 +12,7 @@ public class SignUpProtocol : IProtocol
     {
         get
         {
-            return 14002;
+            return Const_ICommand.SignUp;
         }
     }
 

@@ -12,7 +12,7 @@ public class SmeltSPProtocol : IProtocol
     {
         get
         {
-            return 4008;
+            return Const_ICommand.SmeltSP;
         }
     }
 

@@ -268,6 +268,6 @@ public class SmeltView : MonoBehaviour
         Data_SmeltSP senddata = new Data_SmeltSP();
         senddata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         senddata.spid = spid;
-        Globals.It.SendMsg<Data_SmeltSP>(senddata, 4008);
+        Globals.It.SendMsg<Data_SmeltSP>(senddata, Const_ICommand.SmeltSP);
     }
 }

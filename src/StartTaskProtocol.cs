@@ -12,7 +12,7 @@ public class StartTaskProtocol : IProtocol
     {
         get
         {
-            return 8003;
+            return Const_ICommand.StartTask;
         }
     }
 

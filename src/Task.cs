@@ -100,7 +100,7 @@ public class Task : MonoBehaviour
         Data_StartTask startdata = new Data_StartTask();
         startdata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         startdata.taskid = id;
-        Globals.It.SendMsg<Data_StartTask>(startdata, 8003);
+        Globals.It.SendMsg<Data_StartTask>(startdata, Const_ICommand.StartTask);
         // During tutorial step 9 the start button is dropped back to normal sort order and the
         // next guide step shown.
         if (Globals.It.MainPlayer.proMain.GuideStep == 9)
@@ -114,7 +114,7 @@ public class Task : MonoBehaviour
         Data_GetTaskAward getdata = new Data_GetTaskAward();
         getdata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         getdata.taskid = id;
-        Globals.It.SendMsg<Data_GetTaskAward>(getdata, 8005);
+        Globals.It.SendMsg<Data_GetTaskAward>(getdata, Const_ICommand.GetTaskAward);
         if (Globals.It.MainPlayer.proMain.GuideStep == 10)
         {
             showlingq(0);
@@ -160,7 +160,7 @@ public class Task : MonoBehaviour
         enddata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         enddata.onlinegold = Globals.It.MainPlayer.proMain.onlinegold;
         enddata.taskid = Globals.It.MainPlayer.proMain.nowtaskid;
-        Globals.It.SendMsg<Data_EndTask>(enddata, 8004);
+        Globals.It.SendMsg<Data_EndTask>(enddata, Const_ICommand.EndTask);
     };
 
     /// <summary>

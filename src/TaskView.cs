@@ -14,7 +14,7 @@ public class TaskView : MonoBehaviour {
         Data_RefreshAllTask refreshdata = new Data_RefreshAllTask();
         refreshdata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         refreshdata.onlinegold = Globals.It.MainPlayer.proMain.onlinegold;
-        Globals.It.SendMsg<Data_RefreshAllTask>(refreshdata, 8002);
+        Globals.It.SendMsg<Data_RefreshAllTask>(refreshdata, Const_ICommand.RefreshAllTask);
     };
 
     /// <summary>

@@ -217,7 +217,7 @@ public class TrainingView : MonoBehaviour
         tupodata.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
         tupodata.heroid = Globals.It.MainPlayer.proMain.nowHeroid;
         tupodata.onlinegold = Globals.It.MainPlayer.proMain.onlinegold;
-        Globals.It.SendMsg<Data_HeroTupo>(tupodata, 4006);
+        Globals.It.SendMsg<Data_HeroTupo>(tupodata, Const_ICommand.HeroTupo);
     }
 
 }

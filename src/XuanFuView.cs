@@ -36,7 +36,7 @@ public class XuanFuView : MonoBehaviour
         // callback or at once.
         Action connectback = (() => {
             Data_GetServerlist getlist = new Data_GetServerlist();
-            Globals.It.SendMsg(getlist,999);
+            Globals.It.SendMsg(getlist,Const_ICommand.GetServerlist);
         });
         Globals.It.ShowWaiting();
         if (!Globals.It.Connected)
