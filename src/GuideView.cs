@@ -48,7 +48,7 @@ public class GuideView : MonoBehaviour
     public void showGuide()
     {
         string guidename = Globals.It.MainPlayer.proMain.GuideStep + "-" + stepB;
-        RectTransform nowsize = headimg.GetComponent<RectTransform>();
+        RectTransform headRect = headimg.GetComponent<RectTransform>();
 
 
 
@@ -61,13 +61,13 @@ public class GuideView : MonoBehaviour
         headbg.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f)); 
         headimg.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
         headimg.transform.localPosition = new Vector3(-219.6f, 22.4f, 0);
-        nowsize.sizeDelta = new Vector2(215, 240);
+        headRect.sizeDelta = new Vector2(215, 240);
         if (guidename == "5-1")
         {
             headimg.sprite = Globals.It.GetCardimg(1100107);
 
             headimg.transform.rotation = Quaternion.Euler(new Vector3(0f, 180f, 0f));
-            nowsize.sizeDelta = new Vector2(215, 340);
+            headRect.sizeDelta = new Vector2(215, 340);
 
         }
         else if (guidename == "5-2")
@@ -75,7 +75,7 @@ public class GuideView : MonoBehaviour
             headimg.sprite = Globals.It.GetCardimg(1500302);
 
             headimg.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
-            nowsize.sizeDelta = new Vector2(215, 340);
+            headRect.sizeDelta = new Vector2(215, 340);
             headimg.transform.localPosition = new Vector3(260, 22, 0);
 			headbg.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
      
@@ -166,7 +166,7 @@ public class GuideView : MonoBehaviour
     //阅读刷新
     void ReadXml(string name)
     {
-        XmlData a = new XmlData();
+        XmlData page = new XmlData();
         string xml = string.Empty;
         // An empty name means the file is picked from GuideStep and stepB.
         if (name != string.Empty)
@@ -187,20 +187,20 @@ public class GuideView : MonoBehaviour
             XmlNode td = xn.SelectSingleNode("data");
             XmlElement xet = (XmlElement)td;
 
-            a.name = xet.GetAttribute("name");
+            page.name = xet.GetAttribute("name");
 
-            a.content = xet.GetAttribute("content");
+            page.content = xet.GetAttribute("content");
 
-            a.shownextbtn = System.Int32.Parse(xet.GetAttribute("shownextbtn"));
-            a.showarrow = System.Int32.Parse(xet.GetAttribute("showarrow"));
-            a.arrowfx = System.Int32.Parse(xet.GetAttribute("arrowfx"));
-            a.vec = Globals.It.xmlreader.getVector3(xet);
-            a.showbtn = xet.GetAttribute("showbtn");
+            page.shownextbtn = System.Int32.Parse(xet.GetAttribute("shownextbtn"));
+            page.showarrow = System.Int32.Parse(xet.GetAttribute("showarrow"));
+            page.arrowfx = System.Int32.Parse(xet.GetAttribute("arrowfx"));
+            page.vec = Globals.It.xmlreader.getVector3(xet);
+            page.showbtn = xet.GetAttribute("showbtn");
             // Every numeric attribute must be present and parse, or the tutorial page throws.
-            a.scale = System.Single.Parse(xet.GetAttribute("scale"));
-            a.panelvec = Globals.It.xmlreader.getPanelVector3(xet);
+            page.scale = System.Single.Parse(xet.GetAttribute("scale"));
+            page.panelvec = Globals.It.xmlreader.getPanelVector3(xet);
 
-           setGuide(a);
+           setGuide(page);
             
         }
 
@@ -217,13 +217,13 @@ public class GuideView : MonoBehaviour
 
         textname.text = xd.name;
         // '$' in the content marks a line break; every piece gets a trailing newline.
-        string[] bb = xd.content.Split('$');
-        string cc = string.Empty;
-        foreach (string b in bb)
+        string[] lines = xd.content.Split('$');
+        string text = string.Empty;
+        foreach (string line in lines)
         {
-            cc = cc + b + "\n";
+            text = text + line + "\n";
         }
-        textcontent.text = cc;
+        textcontent.text = text;
         if (xd.shownextbtn == 1)
         {
             btnnext.gameObject.SetActive(true);

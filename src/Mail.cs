@@ -33,9 +33,9 @@ public class Mail : MonoBehaviour {
 
 	public void onClick()
 	{
-		Data_ReadMail dtr = new Data_ReadMail();
-		dtr.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-		dtr.mailId = mId;
-		Globals.It.SendMsg (dtr, Const_ICommand.ReadMail);
+		Data_ReadMail reqInfo = new Data_ReadMail();
+		reqInfo.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
+		reqInfo.mailId = mId;
+		Globals.It.SendMsg (reqInfo, Const_ICommand.ReadMail);
 	}
 }

@@ -34,11 +34,11 @@ public class MailView : MonoBehaviour {
 
 		for(int i=0;i<mailarr.Count;i++)
 		{
-			GameObject temp = GameObject.Instantiate(mailtitle) as GameObject;
-			Mail tempJL =temp.GetComponent<Mail>();
-			tempJL.SetData(mailarr[i]);
-			temp.transform.SetParent(grid.transform); 
-			temp.transform.localScale=new Vector2(1,1);
+			GameObject mailObj = GameObject.Instantiate(mailtitle);
+			Mail mail =mailObj.GetComponent<Mail>();
+			mail.SetData(mailarr[i]);
+			mailObj.transform.SetParent(grid.transform); 
+			mailObj.transform.localScale=new Vector2(1,1);
 		}
 	}
 
@@ -51,18 +51,17 @@ public class MailView : MonoBehaviour {
 		if (mailjson != null)
 		{
 			mailText.text=mailjson.content;
-			GameObject[] objcollect=GameObject.FindGameObjectsWithTag("Mail");
+			GameObject[] mailObjs=GameObject.FindGameObjectsWithTag("Mail");
 
-			foreach(GameObject obj in objcollect)
+			foreach(GameObject obj in mailObjs)
 			{
-				Image thisimage=obj.GetComponent<Image>();
 
 				// The selected mail is matched by id among tagged rows, so a row that is not
 				// tagged "Mail" is never found.
-				Mail[] collecttodo=obj.GetComponents<Mail>();
-				foreach(Mail todo in collecttodo)
+				Mail[] mails=obj.GetComponents<Mail>();
+				foreach(Mail mail in mails)
 				{
-					if(todo.mId==mailjson.id)
+					if(mail.mId==mailjson.id)
 					{
 						btnlingqu.gameObject.SetActive(false);
 						btndelete.gameObject.SetActive(true);
@@ -84,37 +83,37 @@ public class MailView : MonoBehaviour {
 
 								for(int i=0;i<mailjson.litemids.Count;i++)
 								{
-									GameObject temp = GameObject.Instantiate(rwdicon) as GameObject;
-									RwdIcon tempJL =temp.GetComponent<RwdIcon>();
-									tempJL.SetData(mailjson.litemids[i]);
-									temp.transform.SetParent(rwdgrid.transform); 
-									temp.transform.localScale=new Vector2(0.8f,0.8f);
+									GameObject iconObj = GameObject.Instantiate(rwdicon);
+									RwdIcon icon =iconObj.GetComponent<RwdIcon>();
+									icon.SetData(mailjson.litemids[i]);
+									iconObj.transform.SetParent(rwdgrid.transform); 
+									iconObj.transform.localScale=new Vector2(0.8f,0.8f);
 								}
 
 								// Reward order in the strip is items, then jjcgold (type 2), then
 								// gold (type 1).
 								if(mailjson.jjcgold>0)
 								{
-									GameObject temp = GameObject.Instantiate(rwdicon) as GameObject;
-									RwdIcon tempJL =temp.GetComponent<RwdIcon>();
-									tempJL.SetData(mailjson.jjcgold,2);
-									temp.transform.SetParent(rwdgrid.transform); 
-									temp.transform.localScale=new Vector2(0.8f,0.8f);
+									GameObject iconObj = GameObject.Instantiate(rwdicon);
+									RwdIcon icon =iconObj.GetComponent<RwdIcon>();
+									icon.SetData(mailjson.jjcgold,2);
+									iconObj.transform.SetParent(rwdgrid.transform); 
+									iconObj.transform.localScale=new Vector2(0.8f,0.8f);
 								}
 
 								if(mailjson.gold>0)
 								{
-									GameObject temp = GameObject.Instantiate(rwdicon) as GameObject;
-									RwdIcon tempJL =temp.GetComponent<RwdIcon>();
-									tempJL.SetData(mailjson.gold,1);
-									temp.transform.SetParent(rwdgrid.transform); 
-									temp.transform.localScale=new Vector2(0.8f,0.8f);
+									GameObject iconObj = GameObject.Instantiate(rwdicon);
+									RwdIcon icon =iconObj.GetComponent<RwdIcon>();
+									icon.SetData(mailjson.gold,1);
+									iconObj.transform.SetParent(rwdgrid.transform); 
+									iconObj.transform.localScale=new Vector2(0.8f,0.8f);
 								}
 							}
 						}
 						// Re-applies row data so a mail now flagged as read shows its greyed
 						// style.
-						todo.SetData(mailjson);
+						mail.SetData(mailjson);
 					}
 				}
 			}
@@ -131,19 +130,19 @@ public class MailView : MonoBehaviour {
 	/// Both actions act on mailselected, which is set only after showmail finds a matching row.
 	/// </summary>
 	public void deleteMail(){
-		Data_DeleteMail stc = new Data_DeleteMail ();
-		stc.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-		stc.setType = 0;
-		stc.mailId = mailselected.id;
-		Globals.It.SendMsg (stc, Const_ICommand.DeleteMail);
+		Data_DeleteMail reqInfo = new Data_DeleteMail ();
+		reqInfo.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
+		reqInfo.setType = 0;
+		reqInfo.mailId = mailselected.id;
+		Globals.It.SendMsg (reqInfo, Const_ICommand.DeleteMail);
 	}
 	public void onClose(){
 		Globals.It.DestoryMailView ();
 	}
 	public void lingquMailItem(){
-		Data_LQMailItem stc = new Data_LQMailItem ();
-		stc.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-		stc.mailId= mailselected.id;
-		Globals.It.SendMsg (stc, Const_ICommand.LQMailItem);
+		Data_LQMailItem reqInfo = new Data_LQMailItem ();
+		reqInfo.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
+		reqInfo.mailId= mailselected.id;
+		Globals.It.SendMsg (reqInfo, Const_ICommand.LQMailItem);
 	}
 }

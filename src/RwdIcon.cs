@@ -15,8 +15,7 @@ public class RwdIcon : MonoBehaviour {
 	public void SetData(int gold, int type)
 	{
 		spobj.SetActive (false);
-		long  longgold = Convert.ToInt64(gold);
-		counttext.text=Globals.It.MainPlayer.proMain.changeunit(longgold);
+		counttext.text=Globals.It.MainPlayer.proMain.changeunit(gold);
 
 
 		// Type 1 shows item icon 1000 and type 2 item icon 1001; any other type keeps the current
@@ -36,7 +35,7 @@ public class RwdIcon : MonoBehaviour {
 		icon.gameObject.SetActive (false); 
 		spobj.SetActive (true);
 		counttext.text="x"+itemjson.count;
-		head.sprite=Globals.It.GetCardimg(Convert.ToInt32( itemjson.compoundid));
+		head.sprite=Globals.It.GetCardimg(itemjson.compoundid);
 	}
 
 	public void SetData(Data_GetActivities_R.items itemjson)
@@ -44,6 +43,6 @@ public class RwdIcon : MonoBehaviour {
 		icon.gameObject.SetActive (false); 
 		spobj.SetActive (true);
 		counttext.text="x"+itemjson.count;
-		head.sprite=Globals.It.GetCardimg(Convert.ToInt32( itemjson.compoundid));
+		head.sprite=Globals.It.GetCardimg(itemjson.compoundid);
 	}
 }

@@ -22,7 +22,6 @@ public class Task : MonoBehaviour
     public GameObject btnstart;
     public GameObject lingqubtn;
     public GameObject endbtn;
-    private static System.Action bf;
     // Use this for initialization
     void Start() {
         //委托时间
@@ -41,8 +40,8 @@ public class Task : MonoBehaviour
         des.text = task.description;
         time.text = stom(cdtime);
         num.text = "x" + task.fragment;
-        fraghead.sprite = Globals.It.GetCardimg(System.Convert.ToInt32(task.heroid));
-        herohead.sprite = Globals.It.GetCardimg(System.Convert.ToInt32(task.heroid));
+        fraghead.sprite = Globals.It.GetCardimg(task.heroid);
+        herohead.sprite = Globals.It.GetCardimg(task.heroid);
         // When ismeet is 0 the requirement is unmet, so the start button is disabled and the text
         // flagged.
         if (task.isstart == 0)
@@ -196,8 +195,7 @@ public class Task : MonoBehaviour
     /// </summary>
     string stom(int t)
     {
-        string str = t / 60 + "m";
-        return str;
+        return t / 60 + "m";
     }
     /// <summary>
     /// Sort order 16 lifts the button above the tutorial mask; any other value returns it to 3.

@@ -7,7 +7,6 @@ public class TaskView : MonoBehaviour {
     public GridLayoutGroup grid;
     public GameObject taskinfo;
     public Button btnclose;
-    private static System.Action bi;
 
     System.Action sendrefresh = () => {
         Globals.It.ShowWaiting();
@@ -23,18 +22,18 @@ public class TaskView : MonoBehaviour {
     public void show()
     {     
         List<TaskJson> taskls = new List<TaskJson>();
-        foreach (TaskJson temp in Globals.It.MainPlayer.proMain.lTaskList)
+        foreach (TaskJson taskJson in Globals.It.MainPlayer.proMain.lTaskList)
         {
-            taskls.Add(temp);
+            taskls.Add(taskJson);
         }
 
         for (int i = 0; i < 3; i++)
         {
-            GameObject HeroInfo = Instantiate(taskinfo);
-            Task task = HeroInfo.GetComponent<Task>();
+            GameObject taskObj = Instantiate(taskinfo);
+            Task task = taskObj.GetComponent<Task>();
             task.SetData(taskls[i]);
-            HeroInfo.transform.SetParent(grid.transform);
-            HeroInfo.transform.localScale = (Vector2.one);
+            taskObj.transform.SetParent(grid.transform);
+            taskObj.transform.localScale = Vector2.one;
             // In tutorial step 9 the third task's start button is raised above the mask.
             if (Globals.It.MainPlayer.proMain.GuideStep == 9 && i == 2)
             {

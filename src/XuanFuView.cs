@@ -27,7 +27,6 @@ public class XuanFuView : MonoBehaviour
     int snum;
     int scount;
 
-    private static Action bk;
 
     // Use this for initialization
     void Start()
@@ -79,9 +78,8 @@ public class XuanFuView : MonoBehaviour
         }
         else
         {
-            var s = new Data_GetServerlist_R.serverlist();
             // Needs at least one server; an empty list throws here.
-            s = serverlist.serverlist[0];
+            var s = serverlist.serverlist[0];
             sid = s.sid;
             Globals.It.NetManager.sIP = s.sip;
             Globals.It.NetManager.iPort = s.sport;
@@ -147,11 +145,11 @@ public class XuanFuView : MonoBehaviour
         {
             // Only the last page can be partial; earlier pages always hold ten.
             if (i < snum) { scount = 10; }
-            GameObject servertitle = Instantiate(servertitles) as GameObject;
-            ServerTitles titlevars = servertitle.GetComponent<ServerTitles>();
+            GameObject rangeTitle = Instantiate(servertitles);
+            ServerTitles titlevars = rangeTitle.GetComponent<ServerTitles>();
             titlevars.SetData(i, scount);
-            servertitle.transform.SetParent(leftgrid.transform);
-            servertitle.transform.localScale = new Vector2(1, 1);
+            rangeTitle.transform.SetParent(leftgrid.transform);
+            rangeTitle.transform.localScale = new Vector2(1, 1);
         }
     }
 
@@ -165,7 +163,7 @@ public class XuanFuView : MonoBehaviour
         {
             if (s.tuijian == 1)
             {
-                GameObject servertitle = Instantiate(this.servertitle) as GameObject;
+                GameObject servertitle = Instantiate(this.servertitle);
                 ServerTitle titlevars = servertitle.GetComponent<ServerTitle>();
                 titlevars.SetData(s);
                 servertitle.transform.SetParent(tjrightgrid.transform);
@@ -189,24 +187,24 @@ public class XuanFuView : MonoBehaviour
             Destroy(child.gameObject); //删除之前的选中的ITEM
         }
 
-        var sliscts = new List<Data_GetServerlist_R.serverlist>();
+        var pageServers = new List<Data_GetServerlist_R.serverlist>();
 
         for (int i = num; i < num + count; i++)
         {
             // Reads from the end, e.g. 23 servers, num 0, count 3 take indexes 22, 21, 20; Reverse
             // restores ascending order.
-            int length = (serverlist.serverlist.Length - (i + 1));
-            sliscts.Add(serverlist.serverlist[length]);
+            int index = serverlist.serverlist.Length - (i + 1);
+            pageServers.Add(serverlist.serverlist[index]);
 
         }
-        sliscts.Reverse();
-        for (int i = 0; i < sliscts.Count; i++)
+        pageServers.Reverse();
+        for (int i = 0; i < pageServers.Count; i++)
         {
 
 
-            GameObject servertitle = Instantiate(this.servertitle) as GameObject;
+            GameObject servertitle = Instantiate(this.servertitle);
             ServerTitle titlevars = servertitle.GetComponent<ServerTitle>();
-            titlevars.SetData(sliscts[i]);
+            titlevars.SetData(pageServers[i]);
             servertitle.transform.SetParent(rightgrid.transform);
             servertitle.transform.localScale = new Vector2(1, 1);
 
