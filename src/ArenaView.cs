@@ -79,7 +79,7 @@ public class ArenaView : MonoBehaviour {
         // entries, and without it each slot gets null.
         for (int i = 0; i < 2; i++)
         {
-            GameObject newop = Instantiate(opponentinfo) as GameObject;
+            GameObject newop = Instantiate(opponentinfo);
             Opponent info = newop.GetComponent<Opponent>();
             if (data.opponentinfo != null)
             {
@@ -104,7 +104,7 @@ public class ArenaView : MonoBehaviour {
         int herotid = Globals.It.MainPlayer.proMain.lHeroList[0].templateid;
         aghero.gameObject.SetActive(false);
         myhero.sprite = Globals.It.GetHeroimg(herotid);
-        hname.text = Globals.It.MainPlayer.proMain.lHeroList[0].heroname; ;
+        hname.text = Globals.It.MainPlayer.proMain.lHeroList[0].heroname;
     }
     public void onClose()
     {
@@ -330,12 +330,12 @@ public class ArenaView : MonoBehaviour {
             // rtime is parsed with the current culture. The value written by SetArenaOpInfo comes
             // from DateTime.Now.ToString() in that same culture.
             DateTime opentime = Convert.ToDateTime(rtime);
-            DateTime dt1 = opentime.AddHours(1);
-            int result1 = ExecDateDiff(dt1, DateTime.Now);
-            if (result1 > 0)
+            DateTime endtime = opentime.AddHours(1);
+            int secondsleft = ExecDateDiff(endtime, DateTime.Now);
+            if (secondsleft > 0)
             {
                 // Integer division floors, e.g. 3599 s shows 59min and 59 s shows 0min.
-                cdtime.text = "限制时间：" + result1 / 60 + "min";
+                cdtime.text = "限制时间：" + secondsleft / 60 + "min";
             }
             else
             {

@@ -26,10 +26,9 @@ public class Fame : MonoBehaviour
 		headmask.color =new Color (255,255,255,255);
 		fragmask.color = new Color (0,0,0,0);
 
-		int poschange = fjson.pos;
 		// Positions 1 to 4 map to GK, CB, MF and CF. Any other value leaves the pos text as it was
 		// in the prefab.
-		switch (poschange) {
+		switch (fjson.pos) {
 		case 1:
 			pos.text = "GK";
 			break;
@@ -43,7 +42,7 @@ public class Fame : MonoBehaviour
 			pos.text = "CF";
 			break;
 		}
-		herohead.sprite = Globals.It.GetCardimg(System.Convert.ToInt32(fjson.tid));
+		herohead.sprite = Globals.It.GetCardimg(fjson.tid);
 
 		if (fjson.isgot == 1) {
 			//拥有球员

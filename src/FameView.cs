@@ -47,57 +47,57 @@ public class FameView : MonoBehaviour
 		
 		
 		fameinfojson.Clear();
-		foreach(FameInfoJson info1500101Json1 in Globals.It.MainPlayer.proMain.lFameInfoList)
+		foreach(FameInfoJson info in Globals.It.MainPlayer.proMain.lFameInfoList)
 		{
 			//拥有的放前面
 			if(pos>0)
 			{
-				if (info1500101Json1.isgot == 1&&info1500101Json1.pos ==pos)
+				if (info.isgot == 1&&info.pos ==pos)
 				{
-					fameinfojson.Add(info1500101Json1);
+					fameinfojson.Add(info);
 				}
 			}
 			else
 			{
-				if (info1500101Json1.isgot == 1)
+				if (info.isgot == 1)
 				{
-					fameinfojson.Add(info1500101Json1);
+					fameinfojson.Add(info);
 				}
 			}
 		}
-		foreach(FameInfoJson info1500101Json2 in Globals.It.MainPlayer.proMain.lFameInfoList)
+		foreach(FameInfoJson info in Globals.It.MainPlayer.proMain.lFameInfoList)
 		{
 			//有碎片没球员的放第二
 			if(pos>0)
 			{
-				if (info1500101Json2.fnum > 0 && info1500101Json2.pos == pos && !fameinfojson.Contains(info1500101Json2))
+				if (info.fnum > 0 && info.pos == pos && !fameinfojson.Contains(info))
 				{
-					fameinfojson.Add(info1500101Json2);
+					fameinfojson.Add(info);
 				}
 			}
 			else
 			{
-				if (info1500101Json2.fnum > 0 && !fameinfojson.Contains(info1500101Json2))
+				if (info.fnum > 0 && !fameinfojson.Contains(info))
 				{
-					fameinfojson.Add(info1500101Json2);
+					fameinfojson.Add(info);
 				}
 			}
 		}
-		foreach(FameInfoJson info1500101Json3 in Globals.It.MainPlayer.proMain.lFameInfoList)
+		foreach(FameInfoJson info in Globals.It.MainPlayer.proMain.lFameInfoList)
 		{
 
 			if(pos>0)
 			{
-				if(!fameinfojson.Contains(info1500101Json3)&&info1500101Json3.pos == pos)
+				if(!fameinfojson.Contains(info)&&info.pos == pos)
 				{
-					fameinfojson.Add(info1500101Json3);
+					fameinfojson.Add(info);
 				}
 			}
 			else
 			{
-				if (!fameinfojson.Contains(info1500101Json3))
+				if (!fameinfojson.Contains(info))
 				{
-					fameinfojson.Add(info1500101Json3);
+					fameinfojson.Add(info);
 				}
 			}
 		}
@@ -166,7 +166,7 @@ public class FameView : MonoBehaviour
 		itemid = json.itemid;
 		herohead.gameObject.SetActive (true);
 		heroname.text = json.hname;
-		herohead.sprite = Globals.It.GetCardimg(System.Convert.ToInt32(json.tid));
+		herohead.sprite = Globals.It.GetCardimg(json.tid);
 		des.text = "集齐50个碎片，可以合成"+json.hname+"。";
 		fragnum.text = "拥有碎片数量："+json.fnum;
 
@@ -190,12 +190,12 @@ public class FameView : MonoBehaviour
 	public void CompoundHero()
 	{
 		Globals.It.ShowWaitingImmediate ();
-		Data_CompoundHero data1001011 = new Data_CompoundHero();
-		data1001011.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
-		data1001011.itemid = itemid;
+		Data_CompoundHero data = new Data_CompoundHero();
+		data.characterId = Globals.It.MainPlayer.proMain.iCharacterId;
+		data.itemid = itemid;
 		// The request goes out with message id 9002 and carries only the character id and the
 		// fragment item id.
-		Globals.It.SendMsg(data1001011, Const_ICommand.CompoundHero);
+		Globals.It.SendMsg(data, Const_ICommand.CompoundHero);
 		if(Globals.It.MainPlayer.proMain.GuideStep == 2)
 		{
 			// Returns the compose button to sorting order 0 once the guide step has used it.

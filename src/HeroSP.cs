@@ -28,7 +28,7 @@ public class HeroSP : MonoBehaviour {
 		category = shopcategory;
 		id = data.id;
 		sold.enabled = false;
-		herohead.sprite = Globals.It.GetCardimg(Convert.ToInt32(data.heroid));
+		herohead.sprite = Globals.It.GetCardimg(data.heroid);
 		heroname.text = data.heroname;
 		spnum.text = "* " + data.num;
 		iprice = data.price;
@@ -36,8 +36,7 @@ public class HeroSP : MonoBehaviour {
 		discountimg.enabled = false;
 		if (category == 2) {
 			vip = data.vip;
-			long tmp=Convert.ToInt64(data.price);
-			price.text = Globals.It.MainPlayer.proMain.changeunit (tmp) + "金币";
+			price.text = Globals.It.MainPlayer.proMain.changeunit (data.price) + "金币";
 			if (data.vip > 0) {
 				vipimg.enabled = true;
 				// Only VIP levels 1, 5, 10 and 15 have badges; any other positive level shows the
@@ -110,7 +109,7 @@ public class HeroSP : MonoBehaviour {
 				Globals.It.ShowWaitingImmediate ();
 			}
 		} else if (category == 4) {
-			if (Convert.ToInt64 (Globals.It.MainPlayer.proMain.ismeltnum) < iprice) {
+			if (Globals.It.MainPlayer.proMain.ismeltnum < iprice) {
 				Globals.It.ShowWarn ("球魂不足", null);
 			} else {
 				Data_BuyShopSp data = new Data_BuyShopSp () {

@@ -8,11 +8,11 @@ public class JJCItem : MonoBehaviour {
 	public Text itemname;
 	public Text pricetext;
 	public Image bgimg;
-	private int itemid;
+	private int id;
 	private int iprice;
 	public void SetData(Data_GetShopInfo_R.shopinfo data)
 	{
-		itemid = data.id;
+		id = data.id;
 		iprice = data.price;
 		itemname.text = data.itemname;
 		pricetext.text = data.price + " 竞技点";
@@ -27,7 +27,7 @@ public class JJCItem : MonoBehaviour {
 			Data_BuyShopSp data = new Data_BuyShopSp () {
 				characterId = Globals.It.MainPlayer.proMain.iCharacterId,
 				onlinegold=Globals.It.MainPlayer.proMain.onlinegold,
-				itemId=itemid,
+				itemId=id,
 				shopCategory=3
 			};
 			Globals.It.SendMsg<Data_BuyShopSp>(data, Const_ICommand.BuyShopSp);

@@ -20,8 +20,7 @@ public class JixunView : MonoBehaviour
         if(jxgold != null)
         {
             got.SetActive(true);
-            long xx = System.Convert.ToInt64(jxgold);
-            jxgoldtext.text = Globals.It.MainPlayer.proMain.changeunit(xx); 
+            jxgoldtext.text = Globals.It.MainPlayer.proMain.changeunit(System.Convert.ToInt64(jxgold)); 
         }
         else
         {

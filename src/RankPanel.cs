@@ -29,7 +29,7 @@ public class RankPanel : MonoBehaviour {
         }
         for (int i = 0; i < data.ranklist.Length; i++)
         {
-            GameObject newRank = Instantiate(rankobj) as GameObject;
+            GameObject newRank = Instantiate(rankobj);
             Rank newr = newRank.GetComponent<Rank>();
             newr.SetData(data.ranklist[i].rank, data.ranklist[i].name,
                 data.ranklist[i].jf, data.ranklist[i].winnum);

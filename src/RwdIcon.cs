@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 
 /// <summary>
 /// One reward slot showing either a currency amount with an icon or an item card with a count.

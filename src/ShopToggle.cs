@@ -18,32 +18,32 @@ public class ShopToggle : MonoBehaviour {
 			
 			if (toggle.name == "spTog") {
 				Globals.It.ShowWaitingImmediate ();
-				Data_GetShopInfo data1 = new Data_GetShopInfo () {
+				Data_GetShopInfo data = new Data_GetShopInfo () {
 					characterId = Globals.It.MainPlayer.proMain.iCharacterId,
 					shopCategory=2
 				};
-				Globals.It.SendMsg<Data_GetShopInfo>(data1, Const_ICommand.GetShopInfo);
+				Globals.It.SendMsg<Data_GetShopInfo>(data, Const_ICommand.GetShopInfo);
 			} else if (toggle.name == "jbTog") {
 				Globals.It.ShowWaitingImmediate ();
-				Data_GetShopInfo data1 = new Data_GetShopInfo () {
+				Data_GetShopInfo data = new Data_GetShopInfo () {
 					characterId = Globals.It.MainPlayer.proMain.iCharacterId,
 					shopCategory=1
 				};
-				Globals.It.SendMsg<Data_GetShopInfo>(data1, Const_ICommand.GetShopInfo);
+				Globals.It.SendMsg<Data_GetShopInfo>(data, Const_ICommand.GetShopInfo);
 			} else if (toggle.name == "jjcTog") {
 				Globals.It.ShowWaitingImmediate ();
-				Data_GetShopInfo data3=new Data_GetShopInfo(){
+				Data_GetShopInfo data=new Data_GetShopInfo(){
 					characterId = Globals.It.MainPlayer.proMain.iCharacterId,
 					shopCategory=3
 				};
-				Globals.It.SendMsg<Data_GetShopInfo>(data3, Const_ICommand.GetShopInfo);
+				Globals.It.SendMsg<Data_GetShopInfo>(data, Const_ICommand.GetShopInfo);
 			} else if (toggle.name == "rlTog") {
 				Globals.It.ShowWaitingImmediate ();
-				Data_GetShopInfo data3 = new Data_GetShopInfo () {
+				Data_GetShopInfo data = new Data_GetShopInfo () {
 					characterId = Globals.It.MainPlayer.proMain.iCharacterId,
 					shopCategory=4
 				};
-				Globals.It.SendMsg<Data_GetShopInfo>(data3, Const_ICommand.GetShopInfo);
+				Globals.It.SendMsg<Data_GetShopInfo>(data, Const_ICommand.GetShopInfo);
 			}
 		}
 	}

@@ -41,11 +41,11 @@ public class ShopView : MonoBehaviour {
 			}
 
 			for (int i = 0; i < list.Count;i++){
-				GameObject gj=Instantiate(goldinfo) as GameObject;
-				Gold gold=gj.GetComponent<Gold>();
+				GameObject goldObj=Instantiate(goldinfo);
+				Gold gold=goldObj.GetComponent<Gold>();
 				gold.SetData(list[i]);
-				gj.transform.SetParent(goldgrid.transform);
-				gj.transform.localScale = new Vector2(1, 1);
+				goldObj.transform.SetParent(goldgrid.transform);
+				goldObj.transform.localScale = new Vector2(1, 1);
 			}
 			hbtext.text = string.Empty;
 			qhtext.text = string.Empty;
@@ -55,7 +55,7 @@ public class ShopView : MonoBehaviour {
 				Destroy (child.gameObject);
 			}
 			for (int i = 0; i < data.shopinfo.Length; i++) {
-				GameObject sp = Instantiate (spinfo) as GameObject;
+				GameObject sp = Instantiate (spinfo);
 				HeroSP hsp = sp.GetComponent<HeroSP> ();
 				hsp.SetData (data.shopinfo [i], category);
 				sp.transform.SetParent (spgrid.transform);
@@ -70,7 +70,7 @@ public class ShopView : MonoBehaviour {
 			}
 
 			for (int i = 0; i < data.shopinfo.Length; i++) {
-				GameObject jjc = Instantiate (jjciteminfo) as GameObject;
+				GameObject jjc = Instantiate (jjciteminfo);
 				JJCItem item = jjc.GetComponent<JJCItem> ();
 				item.SetData (data.shopinfo [i]);
 				jjc.transform.SetParent (goldgrid.transform);
@@ -84,7 +84,7 @@ public class ShopView : MonoBehaviour {
 				Destroy (child.gameObject);
 			}
 			for (int i = 0; i < data.shopinfo.Length; i++) {
-				GameObject sp = Instantiate (spinfo) as GameObject;
+				GameObject sp = Instantiate (spinfo);
 				HeroSP hsp = sp.GetComponent<HeroSP> ();
 				hsp.SetData (data.shopinfo [i], category);
 				sp.transform.SetParent (spgrid.transform);

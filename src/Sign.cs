@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,11 +23,11 @@ public class Sign : MonoBehaviour
 
     public void SetData(Data_GetSignInfo_R.signinfo info,int day,int heroid)
     {
-        vipmark.gameObject.SetActive(false);
+        vipmark.SetActive(false);
         daynum.text = string.Empty;
         count.text = string.Empty;
         num.text = string.Empty;
-        sp.gameObject.SetActive(false);
+        sp.SetActive(false);
         signeffect.SetActive(false);
         signbtn.interactable = false;
 
@@ -56,8 +55,7 @@ public class Sign : MonoBehaviour
             {
                 case 0:
                     count.gameObject.SetActive(true);
-                    Int64 Count = Convert.ToInt64(info.count);
-                    count.text = Globals.It.MainPlayer.proMain.changeunit(Count) + "金币";
+                    count.text = Globals.It.MainPlayer.proMain.changeunit(info.count) + "金币";
                     bg.sprite = bgimgs[1];
                     break;
                 case 1:
@@ -72,7 +70,7 @@ public class Sign : MonoBehaviour
             // A vip of 0 still shows the badge as "V0"; only negative values hide it.
             if (info.vip >= 0)
             {
-                vipmark.gameObject.SetActive(true);
+                vipmark.SetActive(true);
                 viptext.text = "V" + info.vip;
             }
         }

@@ -27,17 +27,17 @@ public class SignView : MonoBehaviour
 
         for (int i = 0; i < data.day; i++)
         {
-            GameObject HeroInfo = Instantiate(signobj);
-            Sign sign = HeroInfo.GetComponent<Sign>();
+            GameObject cell = Instantiate(signobj);
+            Sign sign = cell.GetComponent<Sign>();
             sign.SetData(null, i,data.heroid);
-            HeroInfo.transform.SetParent(gird.transform);
-            HeroInfo.transform.localScale = (Vector2.one);
+            cell.transform.SetParent(gird.transform);
+            cell.transform.localScale = Vector2.one;
         }
 
         for (int i = data.day; i < data.signinfo.Length; i++)
         {
-            GameObject HeroInfo = Instantiate(signobj);
-            Sign sign = HeroInfo.GetComponent<Sign>();
+            GameObject cell = Instantiate(signobj);
+            Sign sign = cell.GetComponent<Sign>();
             // Only today's cell gets -1, and only while issign is 0; once signed it is shown like
             // any future day.
             if (data.issign == 0 && i == data.day)
@@ -48,8 +48,8 @@ public class SignView : MonoBehaviour
             {
                 sign.SetData(data.signinfo[i], i,data.heroid);
             }
-            HeroInfo.transform.SetParent(gird.transform);
-            HeroInfo.transform.localScale = (Vector2.one);
+            cell.transform.SetParent(gird.transform);
+            cell.transform.localScale = Vector2.one;
         }
     }
 

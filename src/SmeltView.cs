@@ -206,10 +206,10 @@ public class SmeltView : MonoBehaviour
     /// </summary>
     public void setSmeltkuang(int tid)
     {
-        bool flag = false;
+        bool handled = false;
         for (int i = 0; i < kuangs.Length; i++)
         {
-            if (kuangs[i].herotid == 0 && !flag)
+            if (kuangs[i].herotid == 0 && !handled)
             {
                 if (tid > 0)
                 {
@@ -222,7 +222,7 @@ public class SmeltView : MonoBehaviour
                     spid = System.Array.ConvertAll(kuangs, k => k.herotid);
                     spnum--;
                 }
-                flag = true;
+                handled = true;
             }
         }
 
