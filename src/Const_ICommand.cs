@@ -38,8 +38,7 @@ public class Const_ICommand
     public const int RoleEnterGame = 1003;
 
     /// <summary>
-    /// 1004 sits in the account block between RoleEnterGame and JiXun; keep the number if you
-    /// rename it.
+    /// 玩家属性
     /// </summary>
     public const int PlayerStat = 1004;
     /// <summary>

@@ -549,18 +549,18 @@ public class Globals : MonoBehaviour
     /// </summary>
     public void connectChatServer()
     {
-        System.Action con = () =>
+        System.Action callback = () =>
             {
                 Data_LoginChatServer data = new Data_LoginChatServer { id = Globals.It.MainPlayer.proMain.iCharacterId, placeId = 1000 };
                 Globals.It.SendChatMsg(data, Const_ICommand.LoginChatServer);
             };
         if (!Globals.It.ChatConnected)
         {
-            Globals.It.ChatConnect(con);
+            Globals.It.ChatConnect(callback);
         }
         else
         {
-            con();
+            callback();
         }
     }
 
@@ -1606,14 +1606,12 @@ public class Globals : MonoBehaviour
     /// </summary>
     public Sprite GetCardimg(int heroid)
     {
-        Sprite sp = Resources.Load("card/" + heroid, typeof(Sprite)) as Sprite;
-        return sp;
+        return Resources.Load("card/" + heroid, typeof(Sprite)) as Sprite;
     }
 
     public Sprite GetHeroimg(int heroid)
     {
-        Sprite sp = Resources.Load("Heads/" + heroid+"/1", typeof(Sprite)) as Sprite;
-        return sp;
+        return Resources.Load("Heads/" + heroid+"/1", typeof(Sprite)) as Sprite;
     }
 
     public Sprite GetRonimg(int rid)
@@ -1628,8 +1626,7 @@ public class Globals : MonoBehaviour
 
     public Sprite GetItemIcon(int itemtempid)
     {
-        Sprite sp = Resources.Load("itemicon/" + itemtempid, typeof(Sprite)) as Sprite;
-        return sp;
+        return Resources.Load("itemicon/" + itemtempid, typeof(Sprite)) as Sprite;
     }
 
     /// <summary>
@@ -1654,8 +1651,7 @@ public class Globals : MonoBehaviour
         if (buffer != null && buffer.Length > 0)
 		{
             string strJson = Encoding.UTF8.GetString(buffer);
-			T rst = LitJson.JsonMapper.ToObject<T>(strJson);
-			return rst;
+			return LitJson.JsonMapper.ToObject<T>(strJson);
 		}
 		
 		return null;
