@@ -12,7 +12,7 @@ public class GameHero : MonoBehaviour {
 		heroobj = (GameObject)Resources.Load("Heads/" + hero.templateid + "/" + hero.templateid);
 		if (heroobj != null)
 		{
-			GameObject child = Instantiate(heroobj) as GameObject; 
+			GameObject child = Instantiate(heroobj); 
 			child.transform.SetParent(transform);
 			child.transform.localScale = new Vector3(1, 1, 1);
 			

@@ -333,15 +333,15 @@ public class MatchPropertyMain
 	{
 		lopactiverealtion.Clear ();
 		foreach (var rc in Globals.It.MainPlayer.matchMain.lOpRelationList) {
-			int id = 0;
+			int matchcount = 0;
 			foreach (var ri in rc.heroids) {
 				foreach (var h in Globals.It.MainPlayer.matchMain.lPvpHeroList) {
 					if (h.id == ri) {
-						id++;
+						matchcount++;
 					}
 				}
 			}
-			if (id== rc.heroids.Length) {
+			if (matchcount== rc.heroids.Length) {
 				lopactiverealtion.Add (rc);
 			}
 		}
@@ -363,15 +363,15 @@ public class MatchPropertyMain
 		}
 
 		foreach (var rc in Globals.It.MainPlayer.matchMain.lMyRelationList) {
-			int id = 0;
+			int matchcount = 0;
 			foreach (var ri in rc.heroids) {
 				foreach (var h in heros) {
 					if (h.id == ri) {
-						id++;
+						matchcount++;
 					}
 				}
 			}
-			if (id== rc.heroids.Length) {
+			if (matchcount== rc.heroids.Length) {
 				lactiverealtion.Add (rc);
 			}
 		}

@@ -608,12 +608,12 @@ public class MatchView : MonoBehaviour {
                         }
                         else
                         {
-                            int mylinecount = Globals.It.MainPlayer.matchMain.lMyFWList.Count;
-                            int npclinecount = Globals.It.MainPlayer.matchMain.lNpcFWList.Count;
+                            int myfwcount = Globals.It.MainPlayer.matchMain.lMyFWList.Count;
+                            int npcfwcount = Globals.It.MainPlayer.matchMain.lNpcFWList.Count;
                             if (offence == 1) {
                                     // If my only FW is already on line 0, there is no one to pass
                                     // to, so the duel repeats.
-                                    if (mylinecount == 1 && myline == 0)
+                                    if (myfwcount == 1 && myline == 0)
                                     {
                                         myheroFight();
                                         npcheroFight();
@@ -627,7 +627,7 @@ public class MatchView : MonoBehaviour {
                                     }                               
                             }
                             else {
-                                if (npclinecount == 1 && npcline == 0)
+                                if (npcfwcount == 1 && npcline == 0)
                                 {
                                     myheroFight();
                                     npcheroFight();
@@ -940,14 +940,12 @@ public class MatchView : MonoBehaviour {
         /// </summary>
         void moveinend(GameObject obj)
         {
-            int count = 0;
             Animator animator = obj.GetComponent<Animator>();
             animator.enabled = true;
             Animator[] animators = obj.GetComponentsInChildren<Animator>();
             foreach (Animator an in animators)
             {
                 an.enabled = true;
-                count++;
             }
       
 

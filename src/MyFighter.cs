@@ -33,12 +33,12 @@ public class MyFighter : MonoBehaviour
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
 		if (heroobj != null)
 		{
-			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-			temp.transform.SetParent(transform);
-			temp.transform.localScale = new Vector3(1f, 1f, 1f);
-			RectTransform rt2 = temp.GetComponent<RectTransform>();
+			GameObject head = GameObject.Instantiate(heroobj);
+			head.transform.SetParent(transform);
+			head.transform.localScale = new Vector3(1f, 1f, 1f);
+			RectTransform rt = head.GetComponent<RectTransform>();
 			// Zero sizeDelta makes the head fill its parent when anchors stretch.
-			rt2.sizeDelta=new Vector2(0,0);
+			rt.sizeDelta=new Vector2(0,0);
 		}
 		// Positions 1-4 pick posimg entries 0-3; other values keep the current sprite.
 		switch(hero.pos)
@@ -80,16 +80,16 @@ public class MyFighter : MonoBehaviour
 	void damage()
 	{
 		dmgani.SetTrigger ("show");
-		GameObject[] objCollection=GameObject.FindGameObjectsWithTag("NpcFighter");
-		GameObject[] objCollection1=GameObject.FindGameObjectsWithTag("MyFighter");
-		foreach(GameObject obj in objCollection)
+		GameObject[] npcfighterobjs=GameObject.FindGameObjectsWithTag("NpcFighter");
+		GameObject[] myfighterobjs=GameObject.FindGameObjectsWithTag("MyFighter");
+		foreach(GameObject obj in npcfighterobjs)
 		{
 			NpcFighter herofight=obj.GetComponent<NpcFighter>();
 			dmg+=herofight.bipin;
 		}
 		// Damage taken is the summed opponent bipin split evenly across player fighters: 90 over 3
 		// gives 30.
-		dmg = dmg / objCollection1.Length;
+		dmg = dmg / myfighterobjs.Length;
 		textdmg.enabled = true;
 		textdmg.text = "-" + dmg.ToString ();
 	}

@@ -19,11 +19,11 @@ public class MyMatchHero : MonoBehaviour {
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
 		if (heroobj != null)
 		{
-			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-			temp.transform.SetParent(transform);
-			temp.transform.localScale = new Vector3(1f, 1f, 1f);
-			RectTransform rt2 = temp.GetComponent<RectTransform>();
-			rt2.sizeDelta=new Vector2(0,0);
+			GameObject head = GameObject.Instantiate(heroobj);
+			head.transform.SetParent(transform);
+			head.transform.localScale = new Vector3(1f, 1f, 1f);
+			RectTransform rt = head.GetComponent<RectTransform>();
+			rt.sizeDelta=new Vector2(0,0);
 		}
 
 	}

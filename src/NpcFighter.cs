@@ -31,13 +31,13 @@ public class NpcFighter : MonoBehaviour {
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
 		if (heroobj != null)
 		{
-			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-			temp.transform.SetParent(transform);
-			temp.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject head = GameObject.Instantiate(heroobj);
+			head.transform.SetParent(transform);
+			head.transform.localScale = new Vector3(1f, 1f, 1f);
 			// Zeroes local rotation so the head does not inherit the card's rotation.
-			temp.transform.localEulerAngles = new Vector3 (0, 0, 0);
-			RectTransform rt2 = temp.GetComponent<RectTransform>();
-			rt2.sizeDelta=new Vector2(0,0);
+			head.transform.localEulerAngles = new Vector3 (0, 0, 0);
+			RectTransform rt = head.GetComponent<RectTransform>();
+			rt.sizeDelta=new Vector2(0,0);
 		}
 		switch(hero.pos)
 		{
@@ -69,16 +69,16 @@ public class NpcFighter : MonoBehaviour {
 	void damage()
 	{
 		dmgani.SetTrigger ("show");
-		GameObject[] objCollection=GameObject.FindGameObjectsWithTag("NpcFighter");
-		GameObject[] objCollection1=GameObject.FindGameObjectsWithTag("MyFighter");
-		foreach(GameObject obj in objCollection1)
+		GameObject[] npcfighterobjs=GameObject.FindGameObjectsWithTag("NpcFighter");
+		GameObject[] myfighterobjs=GameObject.FindGameObjectsWithTag("MyFighter");
+		foreach(GameObject obj in myfighterobjs)
 		{
 			MyFighter herofight=obj.GetComponent<MyFighter>();
 			dmg+=herofight.bipin;
 		}
 		// Damage taken is the summed player bipin split across opponent fighters: 80 over 4 gives
 		// 20.
-		dmg = dmg / objCollection.Length;
+		dmg = dmg / npcfighterobjs.Length;
 		textdmg.enabled = true;
 		textdmg.text = "-" + dmg.ToString ();
 	}

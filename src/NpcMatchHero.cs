@@ -18,13 +18,13 @@ public class NpcMatchHero : MonoBehaviour {
 		heroobj=(GameObject)Resources.Load("Heads/"+hero.templateid+"/"+hero.templateid);
 		if (heroobj != null)
 		{
-			GameObject temp = GameObject.Instantiate(heroobj) as GameObject;
-			temp.transform.SetParent(transform);
-			temp.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject head = GameObject.Instantiate(heroobj);
+			head.transform.SetParent(transform);
+			head.transform.localScale = new Vector3(1f, 1f, 1f);
 			// Zeroes local rotation so the head does not inherit the entry's rotation.
-			temp.transform.localEulerAngles = new Vector3 (0, 0, 0);
-			RectTransform rt2 = temp.GetComponent<RectTransform>();
-			rt2.sizeDelta=new Vector2(0,0);
+			head.transform.localEulerAngles = new Vector3 (0, 0, 0);
+			RectTransform rt = head.GetComponent<RectTransform>();
+			rt.sizeDelta=new Vector2(0,0);
 		}
 	}
 	/// <summary>

@@ -307,37 +307,37 @@ public class PvpMatchView : MonoBehaviour {
 	private void pickMyHero(int myline){
 		switch (myline) {
 		case 0:
-			int idx_o = Globals.It.MainPlayer.matchMain.lMyFWList.Count;
-			int index_o;
-			if (idx_o > 0) {
-				index_o = UnityEngine.Random.Range (0, idx_o);
-				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyFWList [index_o].id && idx_o > 1) {
+			int fwcount = Globals.It.MainPlayer.matchMain.lMyFWList.Count;
+			int fwindex;
+			if (fwcount > 0) {
+				fwindex = UnityEngine.Random.Range (0, fwcount);
+				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyFWList [fwindex].id && fwcount > 1) {
 					pickMyHero (myline);
 				} else {
-					myfighter = Globals.It.MainPlayer.matchMain.lMyFWList [index_o];
+					myfighter = Globals.It.MainPlayer.matchMain.lMyFWList [fwindex];
 				}
 			}
 			break;
 		case 1:
-			int index_t = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyCFList.Count);
+			int cfindex = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyCFList.Count);
 			if (myfighter != null) {
 				// A single midfielder who is already the leader is kept, as re-rolling would never
 				// end.
-				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyCFList [index_t].id && Globals.It.MainPlayer.matchMain.lMyCFList.Count > 1) {
+				if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyCFList [cfindex].id && Globals.It.MainPlayer.matchMain.lMyCFList.Count > 1) {
 					pickMyHero (myline);
 				} else {
-					myfighter = Globals.It.MainPlayer.matchMain.lMyCFList [index_t];
+					myfighter = Globals.It.MainPlayer.matchMain.lMyCFList [cfindex];
 				}
 			} else {
-				myfighter = Globals.It.MainPlayer.matchMain.lMyCFList [index_t];
+				myfighter = Globals.It.MainPlayer.matchMain.lMyCFList [cfindex];
 			}	
 			break;
 		case 2:
-			int index_th = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyDFList.Count);
-			if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyDFList [index_th].id && Globals.It.MainPlayer.matchMain.lMyDFList.Count > 1) {
+			int dfindex = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lMyDFList.Count);
+			if (myfighter.id == Globals.It.MainPlayer.matchMain.lMyDFList [dfindex].id && Globals.It.MainPlayer.matchMain.lMyDFList.Count > 1) {
 				pickMyHero (myline);
 			} else {
-				myfighter = Globals.It.MainPlayer.matchMain.lMyDFList [index_th];
+				myfighter = Globals.It.MainPlayer.matchMain.lMyDFList [dfindex];
 			}		
 			break;
 		case 3:
@@ -352,35 +352,35 @@ public class PvpMatchView : MonoBehaviour {
 	private void pickNpcHero(int npcline){
 		switch (npcline) {
 		case 0:
-			int idx_o = Globals.It.MainPlayer.matchMain.lPvpFWList.Count;
-			int index_o;
-			if (idx_o > 0) {
-				index_o =UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpFWList.Count);
-				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpFWList [index_o].id && idx_o > 1) {
+			int fwcount = Globals.It.MainPlayer.matchMain.lPvpFWList.Count;
+			int fwindex;
+			if (fwcount > 0) {
+				fwindex =UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpFWList.Count);
+				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpFWList [fwindex].id && fwcount > 1) {
 					pickNpcHero (npcline);
 				} else {
-					npcfighter = Globals.It.MainPlayer.matchMain.lPvpFWList [index_o];
+					npcfighter = Globals.It.MainPlayer.matchMain.lPvpFWList [fwindex];
 				}
 			}
 			break;
 		case 1:
-			int index_t = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpCFList.Count);
+			int cfindex = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpCFList.Count);
 			if (npcfighter != null) {
-				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpCFList [index_t].id && Globals.It.MainPlayer.matchMain.lPvpCFList.Count > 1) {
+				if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpCFList [cfindex].id && Globals.It.MainPlayer.matchMain.lPvpCFList.Count > 1) {
 					pickNpcHero (npcline);
 				} else {
-					npcfighter = Globals.It.MainPlayer.matchMain.lPvpCFList [index_t];
+					npcfighter = Globals.It.MainPlayer.matchMain.lPvpCFList [cfindex];
 				}
 			} else {
-				npcfighter = Globals.It.MainPlayer.matchMain.lPvpCFList [index_t];
+				npcfighter = Globals.It.MainPlayer.matchMain.lPvpCFList [cfindex];
 			}	
 			break;
 		case 2:
-			int index_th = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpDFList.Count);
-			if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpDFList [index_th].id && Globals.It.MainPlayer.matchMain.lPvpDFList.Count > 1) {
+			int dfindex = UnityEngine.Random.Range(0,Globals.It.MainPlayer.matchMain.lPvpDFList.Count);
+			if (npcfighter.id == Globals.It.MainPlayer.matchMain.lPvpDFList [dfindex].id && Globals.It.MainPlayer.matchMain.lPvpDFList.Count > 1) {
 				pickNpcHero (npcline);
 			} else {
-				npcfighter = Globals.It.MainPlayer.matchMain.lPvpDFList [index_th];
+				npcfighter = Globals.It.MainPlayer.matchMain.lPvpDFList [dfindex];
 			}		
 			break;
 		case 3:
@@ -397,8 +397,8 @@ public class PvpMatchView : MonoBehaviour {
 		myfighterlist.Clear ();
 		myfightheros.Clear ();
 		Globals.It.MainPlayer.matchMain.fightleader = myfighter;
-		List<HeroJson> idslist = Globals.It.MainPlayer.matchMain.cooperationheros (myfighter);
-		foreach (HeroJson json in idslist) {
+		List<HeroJson> heros = Globals.It.MainPlayer.matchMain.cooperationheros (myfighter);
+		foreach (HeroJson json in heros) {
 			myfighterlist.Add (json);
 		}
 
@@ -434,8 +434,8 @@ public class PvpMatchView : MonoBehaviour {
 		npcfighterlist.Clear ();
 		npcfightheros.Clear ();
 		Globals.It.MainPlayer.matchMain.opfightleader = npcfighter;
-		List<HeroJson> idslist = Globals.It.MainPlayer.matchMain.opcooperationheros (npcfighter);
-		foreach (HeroJson json in idslist) {
+		List<HeroJson> heros = Globals.It.MainPlayer.matchMain.opcooperationheros (npcfighter);
+		foreach (HeroJson json in heros) {
 			npcfighterlist.Add (json);
 		}
 		int count = npcfighterlist.Count;
@@ -482,16 +482,16 @@ public class PvpMatchView : MonoBehaviour {
 			// divides by zero here.
 			myherobipin = myherobipin / npcfighterlist.Count;
 			npcherobipin = npcherobipin / myfighterlist.Count;
-			int myres = myfighter.nowtili - npcherobipin;
-			int npcres = npcfighter.nowtili - myherobipin;
+			int myless = myfighter.nowtili - npcherobipin;
+			int npcless = npcfighter.nowtili - myherobipin;
 			// Both duelists survive when their stamina stays above the opposing average. res is 0
 			// when both survive, 1 when only mine does, 2 when only the rival does, and 3 when
 			// neither does.
-			if (myres>0&&npcres>0) {
+			if (myless>0&&npcless>0) {
 				res = 0;//平局
-			} else if(myres>0&&npcres<=0) {
+			} else if(myless>0&&npcless<=0) {
 				res = 1;
-			}else if(myres<=0&&npcres>0) {
+			}else if(myless<=0&&npcless>0) {
 				res =2;
 			}else{
 				res = 3;//双双灭亡
@@ -657,8 +657,8 @@ public class PvpMatchView : MonoBehaviour {
 	private void destorymyhero(HeroJson json){
 		GameObject[] heroobjs = GameObject.FindGameObjectsWithTag ("MyMatchHero");
 		foreach (GameObject obj in heroobjs) {
-			MyMatchHero pvpmh = obj.GetComponent<MyMatchHero> ();
-			if (pvpmh.hid == json.id) {
+			MyMatchHero hero = obj.GetComponent<MyMatchHero> ();
+			if (hero.hid == json.id) {
 				myfightheros.Add (obj);
 			}
 		}
@@ -670,8 +670,8 @@ public class PvpMatchView : MonoBehaviour {
 	private void destorynpchero(HeroJson json){
 		GameObject[] herobjs = GameObject.FindGameObjectsWithTag ("NpcMatchHero");
 		foreach (GameObject obj in herobjs) {
-			NpcMatchHero pvpmh = obj.GetComponent<NpcMatchHero> ();
-			if (pvpmh.hid == json.id) {
+			NpcMatchHero hero = obj.GetComponent<NpcMatchHero> ();
+			if (hero.hid == json.id) {
 				npcfightheros.Add (obj);
 			}
 		}
@@ -728,8 +728,8 @@ public class PvpMatchView : MonoBehaviour {
 				}
 			}
 		}
-		GameObject[] myfobjs = GameObject.FindGameObjectsWithTag ("NpcFighter");
-		foreach (GameObject obj in myfobjs) {
+		GameObject[] npcfobjs = GameObject.FindGameObjectsWithTag ("NpcFighter");
+		foreach (GameObject obj in npcfobjs) {
 			Destroy(obj);
 		}
 	}
@@ -742,9 +742,9 @@ public class PvpMatchView : MonoBehaviour {
 		obj.SetActive (true);
 		moveobj = obj;
 		RectTransform rect = obj.GetComponent<RectTransform> ();
-		float width=rect.transform.position.x;
+		float dis=rect.transform.position.x;
 		rect.localPosition = rect.localPosition + new Vector3 (-800, 0, 0);
-		width = width - rect.transform.position.x;
+		dis = dis - rect.transform.position.x;
 		rect.localPosition = rect.localPosition + new Vector3 (800, 0, 0);
 		Hashtable ht = new Hashtable ();
 		ht.Add ("easeType", iTween.EaseType.easeInBack);
@@ -752,7 +752,7 @@ public class PvpMatchView : MonoBehaviour {
 		ht.Add ("oncomplete", "moveinend");
 		ht.Add ("oncompleteparams", obj);
 		ht.Add ("oncompletetarget", this.gameObject);
-		ht.Add ("x",obj.transform.position.x-width);
+		ht.Add ("x",obj.transform.position.x-dis);
 		ht.Add ("y",obj.transform.position.y);
 		ht.Add ("z",obj.transform.position.z);
 		iTween.MoveTo (obj, ht);
@@ -764,13 +764,11 @@ public class PvpMatchView : MonoBehaviour {
 	/// banner started before then replaces the one that gets removed.
 	/// </summary>
 	private void moveinend(GameObject obj){
-		int count = 0;
 		Animator anim = obj.GetComponent<Animator> ();
 		anim.enabled = true;
 		Animator[] anims = obj.GetComponentsInChildren<Animator> ();
 		foreach (Animator ani in anims) {
 			ani.enabled = true;
-			count++;
 		}
 		if (obj.name == "jinqiu") {
 			Invoke("moveout",2.5f);
@@ -782,9 +780,9 @@ public class PvpMatchView : MonoBehaviour {
 	private void moveout(){
 		GameObject obj = moveobj;
 		RectTransform rect = obj.GetComponent<RectTransform> ();
-		float width=rect.transform.position.x;
+		float dis=rect.transform.position.x;
 		rect.localPosition = rect.localPosition + new Vector3 (800, 0, 0);
-		width = width - rect.transform.position.x;
+		dis = dis - rect.transform.position.x;
 		rect.localPosition = rect.localPosition + new Vector3 (-800, 0, 0);
 		Hashtable ht = new Hashtable ();
 		ht.Add ("easeType", iTween.EaseType.easeInBack);
@@ -792,7 +790,7 @@ public class PvpMatchView : MonoBehaviour {
 		ht.Add ("oncomplete", "moveoutend");
 		ht.Add ("oncompleteparams", obj);
 		ht.Add ("oncompletetarget", this.gameObject);
-		ht.Add ("x",obj.transform.position.x+width);
+		ht.Add ("x",obj.transform.position.x+dis);
 		ht.Add ("y",obj.transform.position.y);
 		ht.Add ("z",obj.transform.position.z);
 		iTween.MoveTo (obj, ht);
