@@ -27,10 +27,9 @@ public class BenchHero : MonoBehaviour
 		herojson = hero;
 		heroname.text = hero.heroname;
 
-		int poschange = hero.pos;
 		// Positions 1 to 4 pick posimgs[0] to posimgs[3], so posimgs needs at least four sprites.
 		// Other values keep the prefab look.
-		switch (poschange) {
+		switch (hero.pos) {
 		case 1:
 			heroposimg.sprite = posimgs [0];
 			heropos.text = "门将";
@@ -49,7 +48,7 @@ public class BenchHero : MonoBehaviour
 			break;
 		}
 
-		this.heroimg.sprite = Globals.It.GetCardimg(System.Convert.ToInt32(hero.templateid));
+		this.heroimg.sprite = Globals.It.GetCardimg(hero.templateid);
 		heropower.text = hero.heropower.ToString ();
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -28,7 +27,6 @@ public class DeskHero : MonoBehaviour
 	public int hpower;
 
 	public bool isrelationopen;
-	static Dictionary<string,int> bc;
 	public void Init(string stance)
 	{
 		rimg.enabled = false;

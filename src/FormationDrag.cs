@@ -56,7 +56,7 @@ public class FormationDrag : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 	{
 		GameObject cur = eventData.pointerEnter;
 		// Gathered before any swap. CheckFormation receives every tagged starter slot.
-		GameObject[] gs = GameObject.FindGameObjectsWithTag("DeskHero");
+		GameObject[] deskdraggers = GameObject.FindGameObjectsWithTag("DeskHero");
 		if (cur == null)
 		{
 
@@ -65,10 +65,10 @@ public class FormationDrag : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 		else
 		{
 			// Searching parents lets a drop on a child image of a slot still count as that slot.
-			DeskHero BeDragDeskHero = cur.GetComponentInParent<DeskHero>();
+			DeskHero targetDeskHero = cur.GetComponentInParent<DeskHero>();
 			
 			//target等于空,交换失败
-			if(BeDragDeskHero != null)
+			if(targetDeskHero != null)
 			{
 				// The dragged card's kind is told apart by its instantiated prefab name, so
 				// renaming either prefab stops swaps from matching.
@@ -77,15 +77,15 @@ public class FormationDrag : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 					
 					BenchHero bHero = eventData.pointerDrag.GetComponentInParent<BenchHero>();
 					// A bench player may only replace a starter of the same position.
-					if(bHero.herojson.pos == BeDragDeskHero.pos)
+					if(bHero.herojson.pos == targetDeskHero.pos)
 					{
-						if (BeDragDeskHero.herojson != null)//原置球员不为空 替补球员原置空
+						if (targetDeskHero.herojson != null)//原置球员不为空 替补球员原置空
 						{
-							HeroJson hotTemp = BeDragDeskHero.herojson;
+							HeroJson hotTemp = targetDeskHero.herojson;
 							// The bench list is updated with the outgoing starter and the incoming
 							// bench player before the two cards exchange data.
-							Globals.It.ResetBenchherolist(BeDragDeskHero.herojson, bHero.herojson);
-							BeDragDeskHero.SetData(bHero.herojson);
+							Globals.It.ResetBenchherolist(targetDeskHero.herojson, bHero.herojson);
+							targetDeskHero.SetData(bHero.herojson);
 							bHero.SetData(hotTemp);
 							myTransform.position = originalPosition;
 
@@ -93,14 +93,14 @@ public class FormationDrag : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 						else
 						{
 							Globals.It.ResetBenchherolist(null, bHero.herojson);
-							BeDragDeskHero.SetData(bHero.herojson);
+							targetDeskHero.SetData(bHero.herojson);
 							// The slot was empty, so nothing returns to the bench and the bench
 							// card is removed.
 							Destroy(bHero.gameObject);
 						}
 
 								
-						Globals.It.CheckFormation(gs);
+						Globals.It.CheckFormation(deskdraggers);
 					}
 					else{
 						Globals.It.ShowSuccess("不同位置的球员不能互换");
@@ -109,25 +109,25 @@ public class FormationDrag : MonoBehaviour,IBeginDragHandler,IEndDragHandler,IDr
 				}
 				else if(eventData.pointerDrag.name == "DeskHero(Clone)")
 				{
-					DeskHero targetDeskHero = eventData.pointerDrag.GetComponentInParent<DeskHero>();
+					DeskHero draggedDeskHero = eventData.pointerDrag.GetComponentInParent<DeskHero>();
 					
 					// Dragging an empty starter slot never swaps; it just snaps back.
-					if (targetDeskHero.herojson != null)
+					if (draggedDeskHero.herojson != null)
 					{
-						if (targetDeskHero.pos == BeDragDeskHero.pos)
+						if (draggedDeskHero.pos == targetDeskHero.pos)
 						{
 							HeroJson temp  = null;
-							if (BeDragDeskHero.herojson != null) {
-								temp = BeDragDeskHero.herojson;
+							if (targetDeskHero.herojson != null) {
+								temp = targetDeskHero.herojson;
 							}
 							
-							BeDragDeskHero.SetData(targetDeskHero.herojson);
+							targetDeskHero.SetData(draggedDeskHero.herojson);
 							// temp stays null when the target was empty, so the dragged slot
 							// becomes vacant.
-							targetDeskHero.SetData(temp);
+							draggedDeskHero.SetData(temp);
 							myTransform.position = originalPosition;
 						
-							Globals.It.CheckFormation(gs);
+							Globals.It.CheckFormation(deskdraggers);
 
 						} else
 						{

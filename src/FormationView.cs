@@ -41,7 +41,7 @@ public class FormationView : MonoBehaviour
 
 	private List<HeroJson> deskherosjson = new List<HeroJson>();
 	private List<HeroJson> benchherosjson = new List<HeroJson>();
-	private List<HeroJson> herostempjson = new List<HeroJson>();
+	private List<HeroJson> placedherosjson = new List<HeroJson>();
 
 	private List<int> deskherolist = new List<int>();
 	private List<Formationjson> herolist = new List<Formationjson>();
@@ -111,7 +111,7 @@ public class FormationView : MonoBehaviour
 
 	private void initformation()
 	{
-		herostempjson.Clear();
+		placedherosjson.Clear();
 		deskherosjson.Clear();
 		deskherolist.Clear();
 		benchherosjson.Clear();
@@ -150,7 +150,7 @@ public class FormationView : MonoBehaviour
 
 		for (int i = 0; i < 11; i++)
 		{
-			desks[i] = Instantiate(deskinfo) as DeskHero;
+			desks[i] = Instantiate(deskinfo);
 			desks[i].transform.SetParent(desk.transform);
 			desks[i].Init(stances[i]);
 			desks[i].transform.localScale = new Vector2(1, 1);
@@ -226,14 +226,14 @@ public class FormationView : MonoBehaviour
 		hero.hstance = stances[i];
 		hero.transform.localPosition = deskPos[i];
 		// A placed hero whose stance is not among this formation's stances is left out of
-		// herostempjson and goes back to the bench.
+		// placedherosjson and goes back to the bench.
 		foreach (HeroJson deskherojson in deskherosjson)
 		{
 			if (deskherojson.stance == stances[i])
 			{
 				hero.SetData(deskherojson);
 				deskherolist[i] = deskherojson.id;
-				herostempjson.Add(deskherojson);
+				placedherosjson.Add(deskherojson);
 			}
 		}
 
@@ -257,7 +257,7 @@ public class FormationView : MonoBehaviour
 		//当前阵法与已有阵法对比
 		foreach(HeroJson herotemp in deskherosjson)
 		{
-			if(!herostempjson.Contains(herotemp))
+			if(!placedherosjson.Contains(herotemp))
 			{
 				benchherosjson.Add(herotemp);
 			}
@@ -379,11 +379,11 @@ public class FormationView : MonoBehaviour
 
 			// The config needs a "datas" root whose "data" element has an integer fid attribute,
 			// or Parse throws.
-			int fformationid = System.Int32.Parse(xet.GetAttribute("fid"));
+			int formationid = System.Int32.Parse(xet.GetAttribute("fid"));
 			string fname = xet.GetAttribute("name");
 			string unlock = xet.GetAttribute("unlock");
 			string intro = xet.GetAttribute("intro");
-			InitFormationinfo(fformationid, fname, unlock, intro);
+			InitFormationinfo(formationid, fname, unlock, intro);
 
 
 
@@ -454,10 +454,10 @@ public class FormationView : MonoBehaviour
 			{
 				hand.gameObject.SetActive(false);
 				Globals.It.showGuid();
-				GameObject[] deskdraggers1 = GameObject.FindGameObjectsWithTag("DeskHero");
-				foreach(GameObject drr in deskdraggers1)
+				GameObject[] deskdraggers = GameObject.FindGameObjectsWithTag("DeskHero");
+				foreach(GameObject deskdragger in deskdraggers)
 				{
-					Canvas dcanvas = drr.GetComponent<Canvas>();
+					Canvas dcanvas = deskdragger.GetComponent<Canvas>();
 					dcanvas.sortingOrder = 3;
 				}
 				foreach (Transform c in benchherogrid.transform)
@@ -478,14 +478,14 @@ public class FormationView : MonoBehaviour
 	public void SaveFormation()
 	{
 		bool cansend = true;
-		GameObject[] deskdraggers1 = GameObject.FindGameObjectsWithTag("DeskHero");
-		foreach (GameObject drr in deskdraggers1)
+		GameObject[] deskdraggers = GameObject.FindGameObjectsWithTag("DeskHero");
+		foreach (GameObject deskdragger in deskdraggers)
 		{
 
-			DeskHero ddd = drr.GetComponent<DeskHero>();
+			DeskHero hero = deskdragger.GetComponent<DeskHero>();
 
 			// A slot with hid 0 is empty; saving needs all eleven filled.
-			if(ddd.hid == 0)
+			if(hero.hid == 0)
 			{
 				cansend = false;
 
@@ -572,13 +572,13 @@ public class FormationView : MonoBehaviour
 	public void calPower()
 	{
 		int totalpower = 0;
-		GameObject[] deskdraggers1 = GameObject.FindGameObjectsWithTag("DeskHero");
-		foreach (GameObject drr in deskdraggers1)
+		GameObject[] deskdraggers = GameObject.FindGameObjectsWithTag("DeskHero");
+		foreach (GameObject deskdragger in deskdraggers)
 		{
 
-			DeskHero ddd = drr.GetComponent<DeskHero>();
+			DeskHero hero = deskdragger.GetComponent<DeskHero>();
 		
-			totalpower = totalpower + ddd.hpower;
+			totalpower = totalpower + hero.hpower;
 		}
 
 		powerText.text = "球队实力 " + totalpower;
@@ -598,40 +598,40 @@ public class FormationView : MonoBehaviour
 	{
 
 		
-		GameObject[] deskdraggers1 = GameObject.FindGameObjectsWithTag("DeskHero");
+		GameObject[] deskdraggers = GameObject.FindGameObjectsWithTag("DeskHero");
 		// A relation becomes active only when every hero id in it is on the desk; otherwise its
 		// heroes that are placed get switched off.
 		foreach (MyRelationJson myr in Globals.It.MainPlayer.matchMain.lMyRelationList)
 		{
 			int n = 0;
-			List<DeskHero> tttt = new List<DeskHero>();
-			foreach (int i in myr.heroids)
+			List<DeskHero> relationheros = new List<DeskHero>();
+			foreach (int heroid in myr.heroids)
 			{
-				foreach (GameObject drr in deskdraggers1)
+				foreach (GameObject deskdragger in deskdraggers)
 				{
 
-					DeskHero ddd = drr.GetComponent<DeskHero>();
-					if (ddd.hid == i)
+					DeskHero hero = deskdragger.GetComponent<DeskHero>();
+					if (hero.hid == heroid)
 					{
 						n++;
-						tttt.Add(ddd);
+						relationheros.Add(hero);
 					}
 				}
 			}
 			if (n == myr.heroids.Length)
 			{
-				foreach (DeskHero eee in tttt)
+				foreach (DeskHero relationhero in relationheros)
 				{
-					eee.isrelationopen = true;
-					eee.changeRelationstatus();
+					relationhero.isrelationopen = true;
+					relationhero.changeRelationstatus();
 				}
 			}
 			else
 			{
-				foreach (DeskHero eee in tttt)
+				foreach (DeskHero relationhero in relationheros)
 				{
-					eee.isrelationopen = false;
-					eee.changeRelationstatus();
+					relationhero.isrelationopen = false;
+					relationhero.changeRelationstatus();
 				}
 			}
 		}

@@ -3,17 +3,11 @@ public class HeroJson
     public int id { get; set; }
     public int templateid { get; set; }
     public string heroname { get; set; }
-    /// <summary>
-    /// stance is a string here, the same type as Formationjson.stance.
-    /// </summary>
     public string stance { get; set; }
     public int pos { get; set; }
     public string photo { get; set; }
     public int level { get; set; }
     public int maxlv { get; set; }
-    /// <summary>
-    /// heropower and level are plain ints taken from the server data.
-    /// </summary>
     public int heropower { get; set; }
     public int cost { get; set; }
 

@@ -66,12 +66,11 @@ public class HeroTrain2 : MonoBehaviour
         }
 
 
-        heroimg.sprite = Globals.It.GetCardimg(System.Convert.ToInt32(hero.templateid));
+        heroimg.sprite = Globals.It.GetCardimg(hero.templateid);
 
         heropower.text = hero.heropower.ToString();
 
-        string xx = Globals.It.MainPlayer.proMain.changeunit(hero.cost);
-        lvupcost.text = xx + "金币";
+        lvupcost.text = Globals.It.MainPlayer.proMain.changeunit(hero.cost) + "金币";
 
     }
 

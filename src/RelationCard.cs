@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,23 +47,21 @@ public class RelationCard: MonoBehaviour
 			heroinfo.gameObject.GetComponent<Canvas> ().sortingOrder = 6;
 			power.text = json.heropower.ToString();
 			hname.text = json.heroname;
-			int ipos = json.pos;
 			// pos 1..4 maps to posimgs[0..3]; any other value keeps the previous sprite.
-			switch (ipos){
+			switch (json.pos){
 				case 1:pos.sprite=posimgs[0];break;
 				case 2:pos.sprite=posimgs[1];break;
 				case 3:pos.sprite=posimgs[2];break;
 				case 4:pos.sprite=posimgs[3];break;
 			}
-			head.sprite = Globals.It.GetCardimg(Convert.ToInt32(json.templateid));
+			head.sprite = Globals.It.GetCardimg(json.templateid);
 			if (json.rtid > 0) {
 				foreach (RelationTempJson rj in Globals.It.MainPlayer.matchMain.lRelationTempList) {
 					if (json.rtid == rj.id) {
 						nametext.text = rj.rname;
 						// "%s" in the description becomes the value plus a percent sign, e.g.
 						// rdata 12 gives "12%".
-						string tmpstr = rj.des.Replace ("%s", json.rdata.ToString () + "%");
-						destext.text = tmpstr;
+						destext.text = rj.des.Replace ("%s", json.rdata.ToString () + "%");
 					}
 				}
 				rimg.enabled = true;

@@ -124,7 +124,7 @@ public class RelationView : MonoBehaviour {
 		}
 
 		for(int i=0;i<rnum;i++){
-			GameObject card=Instantiate(relationcard) as GameObject;
+			GameObject card=Instantiate(relationcard);
 			RelationCard rc=card.GetComponent<RelationCard>();
 			if (Globals.It.MainPlayer.proMain.GuideStep == 5 && i == 0) {
 				rc.showadd (1);
@@ -177,7 +177,7 @@ public class RelationView : MonoBehaviour {
 					json = item;
 				}
 			}
-			GameObject card=Instantiate(relationcard) as GameObject;
+			GameObject card=Instantiate(relationcard);
 			RelationCard rc=card.GetComponent<RelationCard>();
 			rc.SetData (i, json, isstart);
 			card.transform.SetParent(mpanel.transform);
@@ -230,8 +230,8 @@ public class RelationView : MonoBehaviour {
 	private void destoryObj()
 	{
 		GameObject[] objs = GameObject.FindGameObjectsWithTag ("RelationCard");
-		foreach(GameObject cards in objs){
-			DestroyImmediate (cards);
+		foreach(GameObject card in objs){
+			DestroyImmediate (card);
 		}
 	}
 
@@ -239,11 +239,11 @@ public class RelationView : MonoBehaviour {
 	/// The mask is enabled, but in guide step 5 it is turned off so the guide can highlight items
 	/// under it.
 	/// </summary>
-	public void showmyheros(int carid)
+	public void showmyheros(int cardid)
 	{
 		myheros.gameObject.SetActive (true);
 		myheros.showherorect (1);
-		myheros.init (carid);
+		myheros.init (cardid);
 		mask.enabled = true;
 		//新手指引
 		if (Globals.It.MainPlayer.proMain.GuideStep == 5) {
@@ -339,8 +339,7 @@ public class RelationView : MonoBehaviour {
 	/// </summary>
 	private string stom(int t)
 	{
-		string str = t / 60 + "m" ;
-		return str;
+		return t / 60 + "m" ;
 	}
 	/// <summary>
 	/// Setting cdtime to zero makes the next tick mark the session as done.

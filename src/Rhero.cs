@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 
 public class Rhero : MonoBehaviour {
 	public Image choose;
@@ -21,7 +20,7 @@ public class Rhero : MonoBehaviour {
 		rherojson = json;
 		power.text = json.heropower.ToString ();
 		name.text = json.heroname;
-		head.sprite = Globals.It.GetCardimg (Convert.ToInt32 (json.templateid));
+		head.sprite = Globals.It.GetCardimg (json.templateid);
 		switch (json.pos) {
 		case 1:
 			pos.text = "GK";

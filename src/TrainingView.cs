@@ -25,9 +25,9 @@ public class TrainingView : MonoBehaviour
     {
         tupopanel.SetActive(false);
         List <HeroJson> herols = new List<HeroJson>();
-        foreach (HeroJson temp in Globals.It.MainPlayer.proMain.lHeroList)
+        foreach (HeroJson json in Globals.It.MainPlayer.proMain.lHeroList)
         {
-            herols.Add(temp);
+            herols.Add(json);
         }
         for (int i = 0; i < herols.Count; i++)
         {
@@ -44,7 +44,7 @@ public class TrainingView : MonoBehaviour
                 }
                 hero.SetData(herols[i]);
                 HeroInfo.transform.SetParent(grid.transform);
-                HeroInfo.transform.localScale = (Vector2.one);
+                HeroInfo.transform.localScale = Vector2.one;
             }
             else
             {
@@ -52,7 +52,7 @@ public class TrainingView : MonoBehaviour
                 HeroTrain2 hero = HeroInfo.GetComponent<HeroTrain2>();
                 hero.SetData(herols[i]);
                 HeroInfo.transform.SetParent(grid.transform);
-                HeroInfo.transform.localScale = (Vector2.one);
+                HeroInfo.transform.localScale = Vector2.one;
             }
         }
         mask.enabled = true;
@@ -61,9 +61,9 @@ public class TrainingView : MonoBehaviour
         // stays at a fixed spot.
         if (Globals.It.MainPlayer.proMain.GuideStep == 7)
         {
-            RectTransform trange = grid.GetComponent<RectTransform>();
+            RectTransform gridrect = grid.GetComponent<RectTransform>();
 
-            trange.transform.localPosition = new Vector3(-1140, -140, 0);
+            gridrect.transform.localPosition = new Vector3(-1140, -140, 0);
             mask.enabled = false;
             sr.enabled = false;
         }
@@ -76,8 +76,8 @@ public class TrainingView : MonoBehaviour
             GameObject[] list = GameObject.FindGameObjectsWithTag("Hero");
             foreach (GameObject go in list)
             {
-                GraphicRaycaster hero = go.GetComponent<GraphicRaycaster>();
-                DestroyImmediate(hero);
+                GraphicRaycaster raycaster = go.GetComponent<GraphicRaycaster>();
+                DestroyImmediate(raycaster);
                 Canvas can = go.GetComponent<Canvas>();
                 DestroyImmediate(can);
             }
@@ -96,11 +96,11 @@ public class TrainingView : MonoBehaviour
 
     public void refresh()
     {
-        foreach (HeroJson temp in Globals.It.MainPlayer.proMain.lHeroList)
+        foreach (HeroJson json in Globals.It.MainPlayer.proMain.lHeroList)
         {
-            if (temp.id == Globals.It.MainPlayer.proMain.nowHeroid)
+            if (json.id == Globals.It.MainPlayer.proMain.nowHeroid)
             {
-                assignment(temp);
+                assignment(json);
             }
         }
     }
@@ -186,28 +186,28 @@ public class TrainingView : MonoBehaviour
         {
             Destroy(child.gameObject);
         }
-        GameObject IM1 = Instantiate(itemobjs[1]);
-        jhitem jh = IM1.GetComponent<jhitem>();
+        GameObject jhobj = Instantiate(itemobjs[1]);
+        jhitem jh = jhobj.GetComponent<jhitem>();
         jh.SetData(data);
-        IM1.transform.SetParent(itemgrid.transform);
-        IM1.transform.localScale = (new Vector2(0.8f, 0.8f));
+        jhobj.transform.SetParent(itemgrid.transform);
+        jhobj.transform.localScale = new Vector2(0.8f, 0.8f);
 
         // The shard cost item is added only when shards are needed; item order is essence, shards,
         // gold.
         if (data.spcost > 0)
         {
-            GameObject IM2 = Instantiate(itemobjs[2]);
-            spitem sp = IM2.GetComponent<spitem>();
+            GameObject spobj = Instantiate(itemobjs[2]);
+            spitem sp = spobj.GetComponent<spitem>();
             sp.SetData(data);
-            IM2.transform.SetParent(itemgrid.transform);
-            IM2.transform.localScale = (new Vector2(0.8f, 0.8f));
+            spobj.transform.SetParent(itemgrid.transform);
+            spobj.transform.localScale = new Vector2(0.8f, 0.8f);
         }
 
-        GameObject IM3 = Instantiate(itemobjs[0]);
-        golditem gold = IM3.GetComponent<golditem>();
+        GameObject goldobj = Instantiate(itemobjs[0]);
+        golditem gold = goldobj.GetComponent<golditem>();
         gold.SetData(data.goldcost);
-        IM3.transform.SetParent(itemgrid.transform);
-        IM3.transform.localScale = (new Vector2(0.8f, 0.8f));
+        goldobj.transform.SetParent(itemgrid.transform);
+        goldobj.transform.localScale = new Vector2(0.8f, 0.8f);
 
     }
 
